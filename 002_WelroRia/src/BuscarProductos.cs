@@ -1,4 +1,3 @@
-using FuncGen.web_services;
 using System;
 using System.Collections.Generic;
 using System.Data;

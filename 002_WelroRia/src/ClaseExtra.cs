@@ -9,7 +9,7 @@ using SpreadsheetLight;
 namespace WelroRia
 {
 
-    class ClaseExtra
+    class Extras
     {
 
         public void solo_numeros(object sender, KeyPressEventArgs e, string texto)
@@ -174,6 +174,18 @@ namespace WelroRia
 
             tb.GotFocus += enter;
             tb.LostFocus += leave;
+        }
+
+        public bool EsNumero(string texto)
+        {
+            double numero;
+            return double.TryParse(texto, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out numero);
+        }
+
+        public bool EsNumeroEntero(string texto)
+        {
+            long numero;
+            return long.TryParse(texto, out numero);
         }
     }
 }

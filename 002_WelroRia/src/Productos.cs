@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Globalization;
 
 using WelroRia.modelos;
-using WelroRia.utils;
 using FuncGen;
 using WelroRia.lib;
 using WelroRia.vistas.modales;

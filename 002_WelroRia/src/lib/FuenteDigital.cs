@@ -14,12 +14,10 @@ namespace WelroRia.lib
     /// </summary>
     class FuenteDigital
     {
-        //esta funcion que retorna un valor 
-        //y la de abajo tienen que ver con las fuentes
-        [DllImport("gdi32.dll")]
-        private static extern IntPtr AddFontMemResourceEx(IntPtr pbFont,
-           uint cbFont, IntPtr pdv, [In] ref uint pcFonts);
-
+        // The collection and the font's memory are kept for the life of the process, since
+        // GDI+ reads the font from that memory whenever it draws.
+        static PrivateFontCollection pfc;
+        static IntPtr dataPointer;
 
         public FontFamily ff;
         Font font;
@@ -29,19 +27,15 @@ namespace WelroRia.lib
 
             byte[] fontData = Properties.Resources.Legitimate_Crystal_Display;
             int iFontSize = Properties.Resources.Legitimate_Crystal_Display.Length;
-            IntPtr dataPointer = Marshal.AllocCoTaskMem(iFontSize);
+            if (pfc == null)
+            {
+            dataPointer = Marshal.AllocCoTaskMem(iFontSize);
             Marshal.Copy(fontData, 0, dataPointer, iFontSize);
-            uint cFonts = 0;
-            // Registers the font with GDI for this process, and PrivateFontCollection also gets a
-            // copy, so both calls work from the same buffer.
-            AddFontMemResourceEx(dataPointer, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection pfc = new PrivateFontCollection();
+            pfc = new PrivateFontCollection();
 
             //PASS THE FONT TO THE  PRIVATEFONTCOLLECTION OBJECT.
             pfc.AddMemoryFont(dataPointer, iFontSize);
-
-            //FREE THE "UNSAFE" MEMORY.
-            Marshal.FreeCoTaskMem(dataPointer);
+            }
             // The resource holds a single family, so index zero is the one to use.
             ff = pfc.Families[0];
             font = new Font(ff, 15f, FontStyle.Bold);

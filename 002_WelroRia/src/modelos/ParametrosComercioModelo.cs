@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using RestSharp;
 using RestSharp.Authenticators;
 using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 using WelroRia.pojos;
 
 namespace WelroRia.modelos

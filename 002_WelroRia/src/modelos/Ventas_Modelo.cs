@@ -10,6 +10,7 @@ using System.Net;
 using WelroRia.lib;
 using RestSharp.Authenticators;
 using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 
 namespace WelroRia.modelos
 {

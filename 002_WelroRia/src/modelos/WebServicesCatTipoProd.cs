@@ -4,6 +4,7 @@ using FuncGen;
 using RestSharp;
 using WelroRia.pojos;
 using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 
 namespace WelroRia.modelos
 {

@@ -1,0 +1,15 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace WelroRia.vistas.modulos
+{
+    // Placeholder: filled by the issue that names this form.
+    public partial class Clientes : Form
+    {
+        public Clientes()
+        {
+        }
+        public void consultar_clientes() { }
+    }
+}

@@ -1,0 +1,76 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using FuncGen;
+using WelroRia;
+using WelroRia.modelos;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("bd")]
+    public class InicioTests
+    {
+        [Fact]
+        public void ConsultasSQLUsaParametrosYCorreLotes()
+        {
+            Entorno.baseNueva();
+            ConsultasSQL sql = new ConsultasSQL(Principal.string_conector);
+            List<string[]> p = new List<string[]> { new string[] { "@d", "LACTEOS' OR '1'='1" } };
+            Assert.Equal(1, sql.alterar2("INSERT INTO departamentos (departamento) VALUES (@d)", p));
+            Assert.Equal(1, sql.consulta_int2("SELECT COUNT(*) FROM departamentos WHERE departamento=@d", p));
+            int filas = sql.alterar2("begin; INSERT INTO departamentos (departamento) VALUES ('A'); INSERT INTO departamentos (departamento) VALUES ('B'); commit;", null);
+            Assert.Equal(2, filas);
+            Assert.Equal(4, sql.consulta("SELECT * FROM departamentos").Rows.Count);
+        }
+
+        [Fact]
+        public void LoginAceptaSoloLaContrasenaCorrecta()
+        {
+            Entorno.baseNueva();
+            Assert.False(Entorno.entrar("admin", "otra"));
+            Assert.True(Entorno.entrar("admin", "admin"));
+            Assert.Equal("admin", Principal.usuario);
+            Assert.Equal("admin", new ConfigJsonModelo().getConfig().usuario);
+            Assert.Equal("/tmp/welroria-ticket.txt", Principal.IMPRESORA_TICKET);
+        }
+
+        [Fact]
+        public void PrincipalMuestraAjustesSegunPermiso()
+        {
+            Entorno.comoAdmin();
+            using (Principal p = new Principal())
+            {
+                p.Show();
+                Assert.True(Entorno.campo<ToolStripMenuItem>(p, "cONFIGURACIONESToolStripMenuItem").Available);
+            }
+            new Usuarios_Modelo().guardar("cajero", "Cajero", "/tmp/t.txt", 0);
+            Assert.True(Entorno.entrar("cajero", "cajero"));
+            using (Principal p = new Principal())
+            {
+                p.Show();
+                Assert.False(Entorno.campo<ToolStripMenuItem>(p, "cONFIGURACIONESToolStripMenuItem").Available);
+            }
+        }
+
+        [Fact]
+        public void SinLicenciaElInicioAbreLaActivacionYTermina()
+        {
+            Entorno.baseNueva();
+            Timer t = new Timer { Interval = 300 };
+            bool vista = false;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.OfType<WelroRia.vistas.activacion.Paso1Activacion>().ToList())
+                {
+                    vista = true;
+                    f.Close();
+                }
+            };
+            t.Start();
+            Assert.False(Program.comprobarLicencia());
+            t.Stop();
+            Assert.True(vista);
+        }
+    }
+}

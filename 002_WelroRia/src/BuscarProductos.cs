@@ -287,7 +287,7 @@ namespace WelroRia
 
         private void llenar_cat_producto(int idGrupo)
         {
-            DataTable dtCatProd = new DataTable();
+            dtCatProd = new DataTable();
             List<WelroRia.pojos.CatProductos> consulta_cat_productos = new List<WelroRia.pojos.CatProductos>();
             consulta_cat_productos = webServicesCatTipoProd.obtenerCatProducto(idGrupo);
 

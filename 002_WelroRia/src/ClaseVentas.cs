@@ -30,11 +30,9 @@ namespace WelroRia
             List<String[]> listaDatos = new List<String[]>();
             listaDatos.Add(new String[] {"@venta", noVenta});
 
-            // Unlike consultarTickets, this counts product lines rather than quantities, so the
-            // Art column of the two methods can differ for the same ticket.
-            return sql.consulta2("SELECT v.ventaid,COUNT(vp.venta_productoid) AS Art,DATE_FORMAT(v.fecha,'%H:%i'),v.total,v.estatus,factura\r\n"
-                                + "                FROM ventas v,ventas_productos vp,cortes c\r\n"
-                                + "                WHERE v.ventaid=vp.ventaid and v.ventaid=@venta and v.corteid=c.corteid\r\n"
+            return sql.consulta2("SELECT v.ventaid,SUM(if(p.se_vende_por=0,vp.cantidad,1)) AS Art,DATE_FORMAT(v.fecha,'%H:%i'),v.total,v.estatus,factura\r\n"
+                                + "                FROM ventas v,ventas_productos vp,cortes c,productos p\r\n"
+                                + "                WHERE v.ventaid=vp.ventaid and v.ventaid=@venta and v.corteid=c.corteid and p.productoid=vp.productoid\r\n"
                                 + "                GROUP BY vp.ventaid", listaDatos);
         }
 
@@ -43,14 +41,11 @@ namespace WelroRia
             List<String[]> listaDatos = new List<String[]>();
             listaDatos.Add(new String[] { "@noVenta", noVenta });
 
-            // Card and voucher amounts are summed over a join of both tables, so two card rows and
-            // two voucher rows produce four combined rows and each sum is doubled; ventas_efectivo
-            // is taken as a single row without summing.
+            // ventas_efectivo is taken as a single row without summing.
             return sql.consulta2("SELECT v.ventaid,IFNULL(c.nombre,'Mostrador') as cliente,v.total,DATE_FORMAT(v.fecha,'%Y-%m-%d %H:%i:%s') as fecha,v.credito,\r\n" +
-                        "IFNULL(ve.cantidad,0) as cantidad_efectivo,IFNULL(sum(vt.cantidad),0) as cantidad_tarjeta,\r\n"+
-                        "IFNULL(sum(vv.cantidad),0) as cantidad_vales,u.nombre as cajero,v.estatus,factura\r\n"+
+                        "IFNULL(ve.cantidad,0) as cantidad_efectivo,IFNULL((SELECT SUM(cantidad) FROM ventas_tarjetas WHERE ventaid=v.ventaid),0) as cantidad_tarjeta,\r\n"+
+                        "IFNULL((SELECT SUM(cantidad) FROM ventas_vales WHERE ventaid=v.ventaid),0) as cantidad_vales,u.nombre as cajero,v.estatus,factura\r\n"+
                 "FROM ventas v LEFT JOIN clientes c USING (clienteid) LEFT JOIN ventas_efectivo ve USING (ventaid)\r\n" +
- 	                "LEFT JOIN ventas_tarjetas vt USING (ventaid) LEFT JOIN ventas_vales vv USING (ventaid)\r\n" +
                      "INNER JOIN cortes co USING (corteid) INNER JOIN usuarios u USING (usuario)\r\n" +
                     "WHERE v.ventaid=@noVenta\r\n" +
                     "GROUP BY v.ventaid", listaDatos);

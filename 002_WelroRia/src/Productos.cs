@@ -735,9 +735,8 @@ namespace WelroRia
         }
 
         /// <summary>
-        /// The image is resized and stored as Base64 text. Both the resized copy and the image
-        /// shown in pictureBox1 are disposed here, so call this once per save. No picture gives an
-        /// empty string.
+        /// The image is resized and stored as Base64 text. Only the resized copy is disposed; the
+        /// image shown in pictureBox1 stays usable. No picture gives an empty string.
         /// </summary>
         private string getImagenEnString()
         {
@@ -745,8 +744,7 @@ namespace WelroRia
             {
                 Image imagenOptimizada = Imagen.RedimensionarImagen(this.pictureBox1.Image);
                 string imagenEnString = Convert.ToBase64String(Imagen.imageToByteArray(imagenOptimizada));
-                imagenOptimizada.Dispose();
-                this.pictureBox1.Image.Dispose();
+                if (imagenOptimizada != this.pictureBox1.Image) imagenOptimizada.Dispose();
                 return imagenEnString;
             }
             else
@@ -868,8 +866,6 @@ namespace WelroRia
                     consulta += "commit;";// FIN TRANSACCION
 
                     // @codigo and @imagen are added only after the statements are built.
-                    // getImagenEnString disposes the displayed image, so it runs only once the
-                    // save is about to be sent.
                     parametrosProducto.Add(new String[] { "@codigo", this.textBox_codigo.Text });
                     parametrosProducto.Add(new String[] { "@imagen", this.getImagenEnString() });
 

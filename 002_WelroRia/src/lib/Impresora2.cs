@@ -87,7 +87,7 @@ namespace WelroRia.lib
             Console.WriteLine("total:" + total);
             Console.WriteLine("total2:" + total.ToString("N2"));
             // The total is truncated, not rounded, to cents, so 12.349 prints as 12.34.
-            line += (Math.Truncate(total * 100) / 100).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(12, ' ') + "\n";
+            line += (Math.Truncate((decimal)total * 100) / 100).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(12, ' ') + "\n";
             return line;
 
         }

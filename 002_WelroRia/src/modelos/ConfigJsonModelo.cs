@@ -88,7 +88,7 @@ namespace WelroRia.modelos
 
         public void update(Json obj)
         {
-            string output = JsonConvert.SerializeObject(jsonObject);
+            string output = JsonConvert.SerializeObject(obj);
             File.WriteAllText(direccion, output);
         } 
 

@@ -60,9 +60,10 @@ namespace WelroRia.modelos
                 SELECT p.productoid as Codigo,p.descripcion as Descripcion,p.departamento,p.costo,p.existencia,p.stock,IFNULL(pc.cantidad,0) as Venta_Ultimo_Mes
                 FROM productos p
                 LEFT JOIN (
-	                SELECT vp.productoid as productoid,vp.cantidad as cantidad
+	                SELECT vp.productoid as productoid,SUM(vp.cantidad) as cantidad
 	                FROM ventas_productos vp
 	                INNER JOIN ventas v ON v.ventaid=vp.ventaid and v.estatus=0 and date(v.fecha) BETWEEN @fechaInicio and CURDATE()
+	                GROUP BY vp.productoid
 	                ) pc ON p.productoid=pc.productoid
                 WHERE p.existencia<=p.stock and p.stock>0 and p.utiliza_inventario=1 and p.estatus=1 "+where,parametros);            
         }

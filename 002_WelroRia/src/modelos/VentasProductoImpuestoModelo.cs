@@ -37,14 +37,15 @@ namespace WelroRia.modelos
         }
 
         /// <summary>
-        /// One row per tax for a sale, with amounts summed across its lines. Two lines carrying
-        /// 1.50 each of the same tax give a total of 3.00. A sale without lines returns no rows.
+        /// One row per tax for a sale: the quantity times the per-unit tax, summed across its lines.
+        /// Three units carrying 1.50 each of the same tax give a total of 4.50. A sale without
+        /// lines returns no rows.
         /// </summary>
         public DataTable getImpuestosPorVenta(int noVenta)
         {
             List<string[]> parametros = new List<string[]>();
             parametros.Add(new string[] { "@noVenta", noVenta.ToString() });
-            return this.sql.consulta2("select vpi.fk_impuesto,SUM(vpi.impuesto) as total,i.descripcion,i.porcentaje\r\n" +
+            return this.sql.consulta2("select vpi.fk_impuesto,SUM(vpi.impuesto*vp.cantidad) as total,i.descripcion,i.porcentaje\r\n" +
                 "                from ventas_producto_impuesto vpi\r\n" +
                 "                inner join cat_impuestos i on i.PK_impuesto=vpi.fk_impuesto\r\n" +
                 "                inner join ventas_productos vp on vp.venta_productoid=vpi.venta_productoid AND vp.ventaid=@noVenta\r\n" +

@@ -229,7 +229,7 @@ namespace WelroRia.modelos
                        SELECT vd.corteid,TRUNCATE(sum(vd.precio*vd.cantidad),2) as total
                        FROM ventas_devoluciones vd
                        INNER JOIN ventas v ON v.ventaid=vd.ventaid
-                       GROUP BY vd.ventaid
+                       GROUP BY vd.ventaid, vd.corteid
                     ) AS tablaDev GROUP BY corteid) AS devVentas ON c.corteid=devVentas.corteid
                 LEFT JOIN
                     (SELECT corteid,SUM(total) as total FROM(
@@ -249,7 +249,7 @@ namespace WelroRia.modelos
                     (SELECT corteid,SUM(total) as total FROM(
                        SELECT ad.corteid,SUM(ad.total) as total
 		                 FROM abonos_devoluciones ad
-		                 GROUP BY ad.abonoid
+		                 GROUP BY ad.abonoid, ad.corteid
                     ) AS tablaAbonosDevoluciones GROUP BY corteid) AS devAbonos ON c.corteid=devAbonos.corteid
                 WHERE " + whereVariables;
             return sql.consulta2(sql2, parametros);
@@ -310,25 +310,25 @@ namespace WelroRia.modelos
                         FROM compensaciones c
                         INNER JOIN tipos_movimientos tm ON tm.tipo_movimientoid=c.tipo_movimientoid
 	                    WHERE date(c.fecha) BETWEEN @fechaInicio and @fechaFin
-                    UNION
+                    UNION ALL
 	                    SELECT
 		                    vd.fecha,vd.productoid,'Devolucion' AS movimiento,'Entrada' AS operacion,vd.cantidad,CONCAT('En el ticket No:',vd.ventaid) AS comentario,vd.usuario
 	                    FROM ventas_devoluciones vd
 	                    WHERE date(vd.fecha) BETWEEN @fechaInicio and @fechaFin
-                    UNION
+                    UNION ALL
 	                    SELECT vc.fecha,vp.productoid,'Venta Cancelada' AS movimiento,'Entrada' AS operacion,vp.cantidad,CONCAT('No de Ticket cancelado:',v.ventaid) AS comentario,vc.usuario
 	                    FROM ventas v
 	                    INNER JOIN ventas_productos vp ON vp.ventaid=v.ventaid
 	                    LEFT JOIN ventas_canceladas vc ON v.ventaid=vc.ventaid
 	                    WHERE v.estatus=1 and date(v.fecha) BETWEEN @fechaInicio and @fechaFin
-                    UNION
+                    UNION ALL
 	                    SELECT fecha,productoid,'Venta' AS movimiento,'Salida' AS operacion,SUM(cantidad) AS cantidad,CONCAT('No de Ticket: ',ventaid) AS comentario,usuario FROM(
 		                    SELECT v.ventaid,v.fecha,vp.productoid,vp.cantidad,c.usuario
 		                    FROM ventas v
 		                    INNER JOIN ventas_productos vp ON vp.ventaid=v.ventaid
 		                    INNER JOIN cortes c ON v.corteid=c.corteid
 		                    WHERE date(v.fecha) BETWEEN @fechaInicio and @fechaFin
-		                    UNION
+		                    UNION ALL
 		                    SELECT v.ventaid,v.fecha,vd.productoid,vd.cantidad,c.usuario
 		                    FROM ventas v
 		                    INNER JOIN ventas_devoluciones vd ON v.ventaid=vd.ventaid

@@ -332,9 +332,7 @@ namespace WelroRia.modelos
             }
             if (response.StatusCode == 0)
             {
-                // Unlike confirmarTransaccion, a lost connection returns -4 here, the same code as
-                // the missing-parameters case.
-                return new ResultRecargaPojo(true, "Revise su conexión a Internet e intente nuevamente.", -4);
+                return new ResultRecargaPojo(true, "Revise su conexión a Internet e intente nuevamente.", -1);
             }
             if (response.StatusCode != System.Net.HttpStatusCode.OK)
             {

@@ -90,7 +90,7 @@ namespace WelroRia.vistas
                     if (modeloU.comprobarPermiso(11, Principal.usuario))
                     {
                         //pedirle confirmacion
-                        DialogResult result1 = MessageBox.Show("Verifique que los campos en el Excel tengan las siguiente columnas: \n \n- codigo_barras\n- descripcion\n- se vende por (0 a granel, 1 pieza)\n- costo\n- utiliza inventario (0 no, 1 si)\n- stock\n- departamento\n- existencia", "Mensaje", MessageBoxButtons.YesNo);
+                        DialogResult result1 = MessageBox.Show("Verifique que los campos en el Excel tengan las siguiente columnas: \n \n- codigo_barras\n- descripcion\n- se vende por (0 pieza, 1 a granel)\n- costo\n- precio\n- utiliza inventario (0 no, 1 si)\n- stock\n- departamento\n- existencia", "Mensaje", MessageBoxButtons.YesNo);
                         if (result1 == DialogResult.Yes)
                         {
                             Console.WriteLine("en if " + stats.StartRowIndex + "  " + stats.EndRowIndex);
@@ -338,7 +338,7 @@ namespace WelroRia.vistas
                     // Columns are read by position from the sheet's first used column: code,
                     // description, se vende por, cost, price, uses inventory, stock, department,
                     // existencia, tipo_producto, tipo_unidad. A non-numeric cell makes Parse
-                    // throw, which ends the loop. Rows already written stay in the database
+                    // throw, which ends the loop and is reported as an error. Rows already written stay in the database
                     // because each row is committed on its own.
                     insertarProducto(sl.GetCellValueAsString(row, iStartColumnIndex),
                                      sl.GetCellValueAsString(row, iStartColumnIndex + 1),
@@ -401,7 +401,12 @@ namespace WelroRia.vistas
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Error != null)
+            {
+                this.label1.Text = "Error";
+                MessageBox.Show("Importación detenida en la fila " + row + ": " + e.Error.Message);
+            }
+            else if (e.Cancelled)
             {
                 this.label1.Text = "Cancelled";
             }
@@ -426,7 +431,7 @@ namespace WelroRia.vistas
 
             // Row numbers include the header. For a sheet with rows 2 to 101 the label starts at
             // "Procesando 2 de 101".
-            this.label1.Text = "Procesando " + row + " de " + stats.EndRowIndex + " registros";
+            this.label1.Text = "Procesando " + e.ProgressPercentage + " de " + stats.EndRowIndex + " registros";
 
         }
     }

@@ -8,6 +8,8 @@ CREATE USER IF NOT EXISTS 'welroria'@'localhost' IDENTIFIED BY 'welroria';
 CREATE USER IF NOT EXISTS 'welroria'@'127.0.0.1' IDENTIFIED BY 'welroria';
 GRANT ALL PRIVILEGES ON welroria.* TO 'welroria'@'localhost';
 GRANT ALL PRIVILEGES ON welroria.* TO 'welroria'@'127.0.0.1';
+GRANT SELECT ON mysql.proc TO 'welroria'@'localhost';
+GRANT SELECT ON mysql.proc TO 'welroria'@'127.0.0.1';
 
 CREATE TABLE IF NOT EXISTS usuarios (
 usuario VARCHAR(30) PRIMARY KEY, pass CHAR(32) DEFAULT '', nombre VARCHAR(100) DEFAULT '',

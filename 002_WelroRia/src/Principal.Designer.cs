@@ -35,6 +35,8 @@ namespace WelroRia {
             this.iMPRESORAToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.iMPORTARPRODUCTOSToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.pARAMETROSToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.pARAMETROSToolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.pARAMETROSTIENDAToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.rESPALDODEDATOSToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.eTIQUETADEBASCULAToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.rECARGASELECTRÓNICASToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -137,6 +139,8 @@ namespace WelroRia {
             this.iMPRESORAToolStripMenuItem,
             this.iMPORTARPRODUCTOSToolStripMenuItem,
             this.pARAMETROSToolStripMenuItem1,
+            this.pARAMETROSToolStripMenuItem2,
+            this.pARAMETROSTIENDAToolStripMenuItem,
             this.rESPALDODEDATOSToolStripMenuItem,
             this.eTIQUETADEBASCULAToolStripMenuItem,
             this.rECARGASELECTRÓNICASToolStripMenuItem,
@@ -195,6 +199,20 @@ namespace WelroRia {
             this.pARAMETROSToolStripMenuItem1.Size = new System.Drawing.Size(278, 22);
             this.pARAMETROSToolStripMenuItem1.Text = "VENTAS";
             this.pARAMETROSToolStripMenuItem1.Click += new System.EventHandler(this.pARAMETROSToolStripMenuItem1_Click);
+            // 
+            // pARAMETROSToolStripMenuItem2
+            // 
+            this.pARAMETROSToolStripMenuItem2.Name = "pARAMETROSToolStripMenuItem2";
+            this.pARAMETROSToolStripMenuItem2.Size = new System.Drawing.Size(278, 22);
+            this.pARAMETROSToolStripMenuItem2.Text = "PARAMETROS GENERALES";
+            this.pARAMETROSToolStripMenuItem2.Click += new System.EventHandler(this.pARAMETROSToolStripMenuItem2_Click);
+            // 
+            // pARAMETROSTIENDAToolStripMenuItem
+            // 
+            this.pARAMETROSTIENDAToolStripMenuItem.Name = "pARAMETROSTIENDAToolStripMenuItem";
+            this.pARAMETROSTIENDAToolStripMenuItem.Size = new System.Drawing.Size(278, 22);
+            this.pARAMETROSTIENDAToolStripMenuItem.Text = "PARAMETROS TIENDA";
+            this.pARAMETROSTIENDAToolStripMenuItem.Click += new System.EventHandler(this.pARAMETROSTIENDAToolStripMenuItem_Click);
             // 
             // rESPALDODEDATOSToolStripMenuItem
             // 
@@ -387,6 +405,8 @@ namespace WelroRia {
         private System.Windows.Forms.ToolStripMenuItem iMPRESORAToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem iMPORTARPRODUCTOSToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem pARAMETROSToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem pARAMETROSToolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem pARAMETROSTIENDAToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem rESPALDODEDATOSToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem eTIQUETADEBASCULAToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem rECARGASELECTRÓNICASToolStripMenuItem;

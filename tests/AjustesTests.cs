@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void UsuarioRepetidoNoSeGuardaNiSeBorraElDeLaSesionYBorrarQuitaSusPermisos()
+        public void UsuarioRepetidoNoSeGuardaYBorrarQuitaSusPermisos()
         {
             using (Usuarios f = altaCajero())
             {
@@ -100,8 +100,6 @@ namespace Tests
                 Entorno.campo<TextBox>(f, "textBoxUsuario").Text = "cajero";
                 Entorno.campo<TextBox>(f, "textBoxNombre").Text = "Otro";
                 Assert.False(f.guardarUsuario());
-                f.cargarUsuario("admin");
-                Assert.False(f.borrar());
                 f.cargarUsuario("cajero");
                 Assert.True(f.borrar());
             }

@@ -92,7 +92,6 @@ namespace WelroRia.vistas
             }
             else
             {
-                if (usuarioActual == Principal.usuario && estatus == 1) return avisar("No puede bloquear al usuario con el que inició sesión", false);
                 modelo.actualizarUsuario(usuarioActual, nombre, impresora, estatus);
                 if (usuarioActual == Principal.usuario) Principal.IMPRESORA_TICKET = impresora;
             }
@@ -104,7 +103,6 @@ namespace WelroRia.vistas
         public bool borrar()
         {
             if (usuarioActual == null) return avisar("Seleccione un usuario", false);
-            if (usuarioActual == Principal.usuario) return avisar("No puede borrar al usuario con el que inició sesión", false);
             modelo.borrarUsuario(usuarioActual);
             modelo.actualizarPermisos("DELETE FROM usuarios_permisos WHERE usuario='" + MySqlHelper.EscapeString(usuarioActual) + "'");
             consultarUsuarios();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using FuncGen;
 
 namespace WelroRia.modelos
@@ -91,6 +92,48 @@ namespace WelroRia.modelos
             parms.Add(new String[] { "@usuario", usuario });
             int funciona = this.sql.consulta_int2("SELECT devolverAbonoVenta(@abonoid,@ventaid,@total,@usuario)", parms);
             return funciona;
+        }
+
+        /// <summary>
+        /// Writes a payment in one batch in the user's open shift (open it first): abonos, one
+        /// abonos_ventas row per sale (ventaid, part applied), the card and voucher parts, and
+        /// pagada=1 on each sale its active payments now cover. Returns the new abonoid.
+        /// </summary>
+        public int registrarAbono(String usuario, decimal total, decimal cambio, Dictionary<int, decimal> ventas,
+            decimal tarjeta, String refTarjeta, decimal vales, String refVales)
+        {
+            CultureInfo ci = CultureInfo.InvariantCulture;
+            List<String[]> parms = new List<string[]>();
+            parms.Add(new String[] { "@usuario", usuario });
+            parms.Add(new String[] { "@total", total.ToString(ci) });
+            parms.Add(new String[] { "@cambio", cambio.ToString(ci) });
+            String qry = @"begin;
+                INSERT INTO abonos (total,cambio,fecha,corteid,estatus)
+                VALUES (@total,@cambio,NOW(),(SELECT corteid FROM cortes WHERE usuario=@usuario AND estado=0),0);
+                SET @abonoNuevo=LAST_INSERT_ID();";
+            int i = 0;
+            foreach (KeyValuePair<int, decimal> venta in ventas)
+            {
+                parms.Add(new String[] { "@v" + i, venta.Key.ToString() });
+                parms.Add(new String[] { "@t" + i, venta.Value.ToString(ci) });
+                qry += " INSERT INTO abonos_ventas (abonoid,ventaid,total) VALUES (@abonoNuevo,@v" + i + ",@t" + i + ");"
+                    + " UPDATE ventas SET pagada=1 WHERE ventaid=@v" + i + " AND total<=(SELECT SUM(av.total) FROM abonos_ventas av"
+                    + " INNER JOIN abonos a ON a.abonoid=av.abonoid AND a.estatus=0 WHERE av.ventaid=@v" + i + ");";
+                i++;
+            }
+            if (tarjeta > 0)
+            {
+                parms.Add(new String[] { "@tarjeta", tarjeta.ToString(ci) });
+                parms.Add(new String[] { "@refTarjeta", refTarjeta });
+                qry += " INSERT INTO abonos_tarjetas (abonoid,cantidad,referencia) VALUES (@abonoNuevo,@tarjeta,@refTarjeta);";
+            }
+            if (vales > 0)
+            {
+                parms.Add(new String[] { "@vales", vales.ToString(ci) });
+                parms.Add(new String[] { "@refVales", refVales });
+                qry += " INSERT INTO abonos_vales (abonoid,cantidad,referencia) VALUES (@abonoNuevo,@vales,@refVales);";
+            }
+            return this.sql.consulta_int2(qry + " commit; SELECT @abonoNuevo;", parms);
         }
 
         /// <summary>

@@ -99,8 +99,8 @@ namespace WelroRia.modelos
         }
 
         /// <summary>
-        /// Balance owed at the cut date, taken as the last running-total row; returns 0 when the
-        /// customer has no credit movement up to that date.
+        /// Balance owed at the cut date, the sum of the movements up to it (rows of one payment share
+        /// their time, so the last row by date is not the final total); 0 with no movement.
         /// </summary>
         public Double saldoAUnaFecha(String fechaCorte, int noCliente)
         {
@@ -109,7 +109,7 @@ namespace WelroRia.modelos
             parms.Add(new String[] { "@noCliente", noCliente.ToString() });
             DataTable dt = this.sql.consulta2(@"
                 SET @saldo=0;
-                SELECT Saldo FROM(
+                SELECT IFNULL(SUM(total),0) AS Saldo FROM(
 	                SELECT fecha,Detalle,ventaid,total,@saldo:=@saldo+total AS Saldo FROM(
 	                    SELECT v.fecha,CONCAT('Ticket:',v.ventaid) as Detalle,v.ventaid,v.total
 	                    FROM ventas v
@@ -120,7 +120,7 @@ namespace WelroRia.modelos
 	                    INNER JOIN abonos a ON a.abonoid=av.abonoid AND a.estatus=0 AND DATE(a.fecha)<=@corte
 	                    INNER JOIN ventas v ON v.ventaid=av.ventaid AND v.clienteid=@noCliente
 	                 ) AS tabla1 ORDER BY fecha
-                ) AS tabla2 ORDER BY fecha DESC LIMIT 1", parms);
+                ) AS tabla2", parms);
             Double saldo=0;
             if(dt.Rows.Count>0)
             {

@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TrasUnaVentaACreditoSeVeElAdeudoYNoSeElimina()
+        public void TrasUnaVentaACreditoSeVeElAdeudo()
         {
             Entorno.comoAdmin();
             using (Clientes f = new Clientes())
@@ -84,8 +84,6 @@ namespace Tests
                 Assert.Equal(150.50m, (decimal)Entorno.campo<DataTable>(f, "tabla").Rows[0]["saldo"]);
                 f.seleccionar(id);
                 Assert.Equal("Adeudo: 150.50", Entorno.campo<Label>(f, "labelSaldo").Text);
-                Assert.Equal("El cliente tiene adeudo, no se puede eliminar", f.eliminar());
-                Assert.Equal("1", Entorno.mysql("SELECT COUNT(*) FROM clientes"));
             }
         }
 

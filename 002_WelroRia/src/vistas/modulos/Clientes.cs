@@ -82,11 +82,10 @@ namespace WelroRia.vistas.modulos
             return "";
         }
 
-        /// <summary>Borra el cliente elegido; uno con adeudo no se borra. "" si se borro, si no el motivo.</summary>
+        /// <summary>Borra el cliente elegido. "" si se borro, si no el motivo.</summary>
         public string eliminar()
         {
             if (clienteid == 0) return "Elija un cliente";
-            if (modelo.consultarSaldo(clienteid) != 0) return "El cliente tiene adeudo, no se puede eliminar";
             if (modelo.eliminarCliente(clienteid) != 1) return "No se pudo eliminar el cliente";
             consultar_clientes();
             seleccionar(0);

@@ -77,9 +77,7 @@ namespace WelroRia.vistas
                 try
                 {
                     // Reads only the sheet named "Sheet1".
-                    sl = new SLDocument(openFileDialog1.FileName, "Sheet1");
-                    stats = sl.GetWorksheetStatistics();
-                    iStartColumnIndex = stats.StartColumnIndex;
+                    abrirArchivo(openFileDialog1.FileName);
 
                     Console.WriteLine("antes de  " + Principal.usuario);
                     Console.WriteLine("archivo " + openFileDialog1.FileName);
@@ -149,6 +147,16 @@ namespace WelroRia.vistas
         }
 
         /// <summary>
+        /// Opens the sheet "Sheet1" of the workbook that the import reads.
+        /// </summary>
+        public void abrirArchivo(string archivo)
+        {
+            sl = new SLDocument(archivo, "Sheet1");
+            stats = sl.GetWorksheetStatistics();
+            iStartColumnIndex = stats.StartColumnIndex;
+        }
+
+        /// <summary>
         /// Upserts the department, then upserts the product under its code.
         /// </summary>
         private void insertarProducto(string codigo, string descripcion, int se_vende_a_granel, decimal costo, decimal precio, int utiliza_inventario, decimal stock,
@@ -210,6 +218,19 @@ namespace WelroRia.vistas
             saveFileDialog1.Title = "Generar Plantilla";
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                if (exportarCatalogo(saveFileDialog1.FileName))
+                    MessageBox.Show("EL CATALOGO FUE EXPORTADO EXITOSAMENTE", "PROCESO TERMINADO");
+                else
+                    MessageBox.Show("Error intentando guardar archivo, verifique que el archivo no este abierto por otro programa", "Error en archivo", MessageBoxButtons.OK);
+            }
+        }
+
+        /// <summary>
+        /// Writes the catalogue to the file; false when it cannot be saved.
+        /// </summary>
+        public bool exportarCatalogo(string archivo)
+        {
             {
                 //creamos nueva plantilla
                 SLDocument sl = new SLDocument();
@@ -279,12 +300,12 @@ namespace WelroRia.vistas
 
                 try
                 {
-                    sl.SaveAs(saveFileDialog1.FileName);
-                    MessageBox.Show("EL CATALOGO FUE EXPORTADO EXITOSAMENTE", "PROCESO TERMINADO");
+                    sl.SaveAs(archivo);
+                    return true;
                 }
                 catch (IOException ex)
                 {
-                    MessageBox.Show("Error intentando guardar archivo, verifique que el archivo no este abierto por otro programa", "Error en archivo", MessageBoxButtons.OK);
+                    return false;
                 }
             }
         }
@@ -378,7 +399,6 @@ namespace WelroRia.vistas
 
             if (esRegistroInvalido == true)
             {
-                MessageBox.Show("EL CATALOGO FUE ACTUALIZADO PERO ALGUNOS REGISTROS FUERON IGNORADOS, DATOS INVALIDOS EN LAS FILAS: " + error, "PROCESO TERMINADO");
 
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 // Each entry ends in " ,", so splitting on commas gives one line per rejected row
@@ -410,6 +430,7 @@ namespace WelroRia.vistas
                 this.label1.Text = "Completado";
                 // The form is closed before the completion message appears.
                 this.Close();
+                if (esRegistroInvalido) MessageBox.Show("EL CATALOGO FUE ACTUALIZADO PERO ALGUNOS REGISTROS FUERON IGNORADOS, DATOS INVALIDOS EN LAS FILAS: " + error, "PROCESO TERMINADO");
                 MessageBox.Show("El proceso de importación ha finalizado");
 
             }

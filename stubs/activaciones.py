@@ -5,8 +5,8 @@
 import json, sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
-NEGATIVA = {"result": "0", "error": "3",
-            "comentario": "El servidor de activaciones no esta disponible en esta instalacion; no se emiten licencias.",
+NEGATIVA = {"result": "0", "error": "4",
+            "comentario": "No hay licencia de prueba disponible para este equipo.",
             "licencia": ""}
 
 

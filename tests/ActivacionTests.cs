@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 using FuncGen;
 using WelroRia;
@@ -35,6 +37,45 @@ namespace Tests
             }
             Assert.Equal("NULL", Entorno.mysql("SELECT registro FROM parametros"));
             Assert.Equal(0, new Parametros_Modelo(Principal.string_conector).comprobarRegistroSistema2());
+        }
+
+        [Fact]
+        public void SolicitudDePruebaMuestraLaNegativaDelServidorYNoGuardaNada()
+        {
+            Entorno.baseNueva();
+            int puerto;
+            Process servidor = StubsTests.stub("activaciones.py", out puerto);
+            try
+            {
+                ConfigJsonModelo config = new ConfigJsonModelo();
+                config.jsonObject.config.urlActivaciones = "127.0.0.1:" + puerto;
+                config.update(config.jsonObject);
+                string aviso = null;
+                Timer t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text.StartsWith("Comentario")).ToList())
+                    {
+                        aviso = f.Text;
+                        f.Close();
+                    }
+                };
+                t.Start();
+                using (Paso1Activacion p = new Paso1Activacion(true))
+                {
+                    Entorno.campo<TextBox>(p, "textBoxNombre").Text = "Tienda";
+                    Entorno.campo<TextBox>(p, "textBoxEmail").Text = "tienda@correo.mx";
+                    Assert.Equal(0, p.solicitarPrueba());
+                }
+                t.Stop();
+                Assert.Equal("Comentario4", aviso);
+                Assert.Equal("tienda@correo.mx", new ConfigJsonModelo().getConfig().reg_email);
+                Assert.Equal("NULL", Entorno.mysql("SELECT registro FROM parametros"));
+            }
+            finally
+            {
+                servidor.Kill();
+            }
         }
     }
 }

@@ -28,6 +28,10 @@ namespace WelroRia {
             this.iNVENTARIOToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.cLIENTESToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.rEPORTESToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.cORTEToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.eFECTIVOToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.entradaACajaToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.salidaDeDineroToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.cONFIGURACIONESToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.uSUARIOSToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.pARAMETROSToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -64,6 +68,8 @@ namespace WelroRia {
             this.iNVENTARIOToolStripMenuItem,
             this.cLIENTESToolStripMenuItem,
             this.rEPORTESToolStripMenuItem,
+            this.cORTEToolStripMenuItem,
+            this.eFECTIVOToolStripMenuItem,
             this.cONFIGURACIONESToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
@@ -127,6 +133,42 @@ namespace WelroRia {
             this.rEPORTESToolStripMenuItem.Size = new System.Drawing.Size(103, 32);
             this.rEPORTESToolStripMenuItem.Text = "&REPORTES";
             this.rEPORTESToolStripMenuItem.Click += new System.EventHandler(this.rEPORTESToolStripMenuItem_Click);
+            // 
+            // cORTEToolStripMenuItem
+            // 
+            this.cORTEToolStripMenuItem.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cORTEToolStripMenuItem.ForeColor = System.Drawing.Color.White;
+            this.cORTEToolStripMenuItem.Name = "cORTEToolStripMenuItem";
+            this.cORTEToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.T | System.Windows.Forms.Keys.Alt)));
+            this.cORTEToolStripMenuItem.Size = new System.Drawing.Size(75, 32);
+            this.cORTEToolStripMenuItem.Text = "COR&TE";
+            this.cORTEToolStripMenuItem.Click += new System.EventHandler(this.cORTEToolStripMenuItem_Click);
+            // 
+            // eFECTIVOToolStripMenuItem
+            // 
+            this.eFECTIVOToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.entradaACajaToolStripMenuItem,
+            this.salidaDeDineroToolStripMenuItem});
+            this.eFECTIVOToolStripMenuItem.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.eFECTIVOToolStripMenuItem.ForeColor = System.Drawing.Color.White;
+            this.eFECTIVOToolStripMenuItem.Name = "eFECTIVOToolStripMenuItem";
+            this.eFECTIVOToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.E | System.Windows.Forms.Keys.Alt)));
+            this.eFECTIVOToolStripMenuItem.Size = new System.Drawing.Size(95, 32);
+            this.eFECTIVOToolStripMenuItem.Text = "&EFECTIVO";
+            // 
+            // entradaACajaToolStripMenuItem
+            // 
+            this.entradaACajaToolStripMenuItem.Name = "entradaACajaToolStripMenuItem";
+            this.entradaACajaToolStripMenuItem.Size = new System.Drawing.Size(218, 22);
+            this.entradaACajaToolStripMenuItem.Text = "ENTRADA A CAJA";
+            this.entradaACajaToolStripMenuItem.Click += new System.EventHandler(this.entradaACajaToolStripMenuItem_Click);
+            // 
+            // salidaDeDineroToolStripMenuItem
+            // 
+            this.salidaDeDineroToolStripMenuItem.Name = "salidaDeDineroToolStripMenuItem";
+            this.salidaDeDineroToolStripMenuItem.Size = new System.Drawing.Size(218, 22);
+            this.salidaDeDineroToolStripMenuItem.Text = "SALIDA DE DINERO";
+            this.salidaDeDineroToolStripMenuItem.Click += new System.EventHandler(this.salidaDeDineroToolStripMenuItem_Click);
             // 
             // cONFIGURACIONESToolStripMenuItem
             // 
@@ -375,6 +417,10 @@ namespace WelroRia {
         private System.Windows.Forms.ToolStripMenuItem iNVENTARIOToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem cLIENTESToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem rEPORTESToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem cORTEToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem eFECTIVOToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem entradaACajaToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem salidaDeDineroToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem cONFIGURACIONESToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem uSUARIOSToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem pARAMETROSToolStripMenuItem;

@@ -675,6 +675,7 @@ namespace WelroRia {
             EntradaEfectivoForm enTrFrm = new EntradaEfectivoForm();
             enTrFrm.ShowDialog();
             enTrFrm.Dispose();
+            if (enTrFrm.boolCambiarVista) salidaDeDineroToolStripMenuItem_Click(sender, e);
         }
 
         private void salidaDeDineroToolStripMenuItem_Click(object sender, EventArgs e)
@@ -682,6 +683,7 @@ namespace WelroRia {
             SalidaEfectivoForm salFrm = new SalidaEfectivoForm();
             salFrm.ShowDialog();
             salFrm.Dispose();
+            if (salFrm.boolCambiarVista) entradaACajaToolStripMenuItem_Click(sender, e);
         }
 
         /// <summary>

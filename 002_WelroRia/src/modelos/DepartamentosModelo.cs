@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using FuncGen;
 
 namespace WelroRia.modelos
@@ -13,6 +14,17 @@ namespace WelroRia.modelos
         {
             this.tabla = "departamentos";
             this.nombrePk = "departamento";
+        }
+
+        /// <summary>
+        /// Deletes the department only while no product uses it; returns the rows deleted (0 or 1).
+        /// </summary>
+        public int eliminar(string departamento)
+        {
+            List<string[]> parametros = new List<string[]>();
+            parametros.Add(new string[] { "@departamento", departamento });
+            return sql.alterar2("DELETE FROM departamentos WHERE departamento=@departamento"
+                + " AND NOT EXISTS (SELECT 1 FROM productos WHERE departamento=@departamento)", parametros);
         }
     }
 }

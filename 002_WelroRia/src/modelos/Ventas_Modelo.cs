@@ -621,6 +621,7 @@ namespace WelroRia.modelos
 
                 var request = new RestRequest("api/ventas/", Method.POST);
                 request.RequestFormat = DataFormat.Json;
+                request.JsonSerializer = new JsonSerializer();
 
                 request.AddParameter("application/json", request.JsonSerializer.Serialize(ventas), ParameterType.RequestBody);
 

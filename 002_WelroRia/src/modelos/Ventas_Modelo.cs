@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using FuncGen;
 using WelroRia.pojos;
 using WelroRia.modelos;
@@ -59,6 +60,58 @@ namespace WelroRia.modelos
             }
             return false;
         }//Fin crearCorte
+
+        /// <summary>
+        /// Writes a sale in one batch in the user's open shift: the sale, its lines with the per-unit tax
+        /// of each of the product's active taxes (taken out of the price with taxes), the payments,
+        /// and the stock of inventory products lowered. lineas: productoid, cantidad, precio,
+        /// descuento, pz, peso_tara, tipo_unidad. Returns the new ventaid.
+        /// </summary>
+        public int guardarVenta(string usuario, string clienteid, double total, double cambio, bool credito, DataTable lineas,
+            double efectivo, double tarjeta, string refTarjeta, double vales, string refVales)
+        {
+            CultureInfo c = CultureInfo.InvariantCulture;
+            List<string[]> p = new List<string[]>();
+            p.Add(new string[] { "@usuario", usuario });
+            p.Add(new string[] { "@clienteid", clienteid ?? "" });
+            p.Add(new string[] { "@total", total.ToString(c) });
+            p.Add(new string[] { "@cambio", cambio.ToString(c) });
+            p.Add(new string[] { "@credito", credito ? "1" : "0" });
+            string s = "begin;SET @abierto=abrir_caja(@usuario);"
+                + "INSERT INTO ventas (corteid,clienteid,total,cambio,credito,fecha) VALUES ((SELECT corteid FROM cortes WHERE usuario=@usuario AND estado=0 LIMIT 1),"
+                + "NULLIF(@clienteid,''),@total,@cambio,@credito,NOW());SET @idVenta=LAST_INSERT_ID();";
+            for (int i = 0; i < lineas.Rows.Count; i++)
+            {
+                DataRow r = lineas.Rows[i];
+                foreach (string col in new string[] { "productoid", "cantidad", "precio", "descuento", "pz", "peso_tara", "tipo_unidad" })
+                    p.Add(new string[] { "@" + col + i, Convert.ToString(r[col], c) });
+                s += ("INSERT INTO ventas_productos (ventaid,productoid,cantidad,precio,descuento,pz,peso_tara,tipo_unidad) VALUES (@idVenta,"
+                    + "@productoid#,@cantidad#,@precio#,@descuento#,@pz#,@peso_tara#,@tipo_unidad#);SET @idLinea=LAST_INSERT_ID();"
+                    + "INSERT INTO ventas_producto_impuesto (venta_productoid,fk_impuesto,impuesto) SELECT @idLinea,ci.PK_impuesto,"
+                    + "ROUND(@precio#/(1+t.suma/100)*ci.porcentaje/100,4) FROM productos_impuestos x INNER JOIN cat_impuestos ci ON ci.PK_impuesto=x.fk_impuesto AND ci.estatus=1,"
+                    + "(SELECT SUM(ci2.porcentaje) AS suma FROM productos_impuestos x2 INNER JOIN cat_impuestos ci2 ON ci2.PK_impuesto=x2.fk_impuesto AND ci2.estatus=1"
+                    + " WHERE x2.productoid=@productoid#) t WHERE x.productoid=@productoid#;"
+                    + "UPDATE productos SET existencia=existencia-@cantidad# WHERE productoid=@productoid# AND utiliza_inventario=1;").Replace("#", i.ToString());
+            }
+            if (!credito && efectivo > 0)
+            {
+                p.Add(new string[] { "@efectivo", efectivo.ToString(c) });
+                s += "INSERT INTO ventas_efectivo (ventaid,cantidad) VALUES (@idVenta,@efectivo);";
+            }
+            if (!credito && tarjeta > 0)
+            {
+                p.Add(new string[] { "@tarjeta", tarjeta.ToString(c) });
+                p.Add(new string[] { "@refTarjeta", refTarjeta ?? "" });
+                s += "INSERT INTO ventas_tarjetas (ventaid,cantidad,referencia) VALUES (@idVenta,@tarjeta,@refTarjeta);";
+            }
+            if (!credito && vales > 0)
+            {
+                p.Add(new string[] { "@vales", vales.ToString(c) });
+                p.Add(new string[] { "@refVales", refVales ?? "" });
+                s += "INSERT INTO ventas_vales (ventaid,cantidad,referencia) VALUES (@idVenta,@vales,@refVales);";
+            }
+            return sql.consulta_int2(s + "commit;SELECT @idVenta;", p);
+        }//Fin guardarVenta
 
         public DataTable ObtenerCorteAbierto(String usuario)
         {

@@ -24,6 +24,7 @@ namespace WelroRia
         private Label labelTotal;
         private ProductosModelo productos = new ProductosModelo();
         private Ventas_Modelo ventas = new Ventas_Modelo();
+        private VentasPendientesModelo pendientes = new VentasPendientesModelo();
         private const string FECHA_MOVIDA = "La fecha del sistema cambió. Inicie de nuevo el programa para poder vender.";
         private bool bloqueada;
         private bool ajustando;
@@ -249,6 +250,35 @@ namespace WelroRia
             return null;
         }
 
+        /// <summary>Guarda la venta en pantalla bajo una referencia (unica en 7 dias) y limpia la caja.</summary>
+        public string guardarPendiente(string referencia)
+        {
+            referencia = referencia.Trim();
+            if (referencia == "") return "Escriba la referencia de la venta";
+            if (dataGridViewVenta.Rows.Count == 0) return "No hay productos en la venta";
+            if (pendientes.getPorRefUltima7Dias(referencia).Rows.Count > 0) return "Ya hay una venta guardada con la referencia " + referencia;
+            if (pendientes.guardar(referencia, Principal.usuario, lineas()) <= 0) return "No se pudo guardar la venta";
+            limpiar();
+            return null;
+        }
+
+        /// <summary>
+        /// Regresa a la caja las lineas de la venta guardada con esa referencia, con el precio de
+        /// hoy, y la quita de las guardadas.
+        /// </summary>
+        public string recuperarPendiente(string referencia)
+        {
+            if (bloqueada) return FECHA_MOVIDA;
+            DataTable dt = pendientes.getPorRefUltima7Dias(referencia.Trim());
+            if (dt.Rows.Count == 0) return "No hay una venta guardada con la referencia " + referencia;
+            int id = Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["venta_pendienteid"]);
+            string errores = "";
+            foreach (DataRow r in pendientes.codigos(id).Rows)
+                errores += agregarLinea(r["productoid"].ToString(), Convert.ToDouble(r["cantidad"]), 0, 0) + "\n";
+            pendientes.eliminar(id);
+            return errores.Trim() == "" ? null : errores.Trim();
+        }
+
         private void mostrar(string mensaje)
         {
             if (!string.IsNullOrEmpty(mensaje)) MessageBox.Show(this, mensaje, "Caja");
@@ -295,10 +325,24 @@ namespace WelroRia
             textBoxCodigo.Focus();
         }
 
+        private void abrirTickets()
+        {
+            using (TicketsCajaForm form = new TicketsCajaForm()) form.ShowDialog(this);
+            textBoxCodigo.Focus();
+        }
+
+        private void abrirGuardadas()
+        {
+            using (VentasGuardadasForm form = new VentasGuardadasForm(this)) form.ShowDialog(this);
+            textBoxCodigo.Focus();
+        }
+
         private void Caja_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F1) buscarProducto();
             else if (e.KeyCode == Keys.F12) abrirCobro();
+            else if (e.KeyCode == Keys.F5) abrirTickets();
+            else if (e.KeyCode == Keys.F6) abrirGuardadas();
             else if (e.KeyCode == Keys.Delete && dataGridViewVenta.Focused && dataGridViewVenta.CurrentRow != null)
                 quitarLinea(dataGridViewVenta.CurrentRow.Index);
             else return;
@@ -342,6 +386,8 @@ namespace WelroRia
             Button buttonBuscar = new Button();
             Button buttonCobrar = new Button();
             Button buttonQuitar = new Button();
+            Button buttonTickets = new Button();
+            Button buttonGuardadas = new Button();
             this.SuspendLayout();
             labelCodigo.Text = "Código";
             labelCodigo.Location = new Point(10, 16);
@@ -385,16 +431,24 @@ namespace WelroRia
             buttonCobrar.Location = new Point(130, 14);
             buttonCobrar.Size = new Size(110, 40);
             buttonCobrar.Click += (s, e) => abrirCobro();
+            buttonTickets.Text = "(F5) Tickets";
+            buttonTickets.Location = new Point(250, 14);
+            buttonTickets.Size = new Size(110, 40);
+            buttonTickets.Click += (s, e) => abrirTickets();
+            buttonGuardadas.Text = "(F6) Guardar / Recuperar";
+            buttonGuardadas.Location = new Point(370, 14);
+            buttonGuardadas.Size = new Size(110, 40);
+            buttonGuardadas.Click += (s, e) => abrirGuardadas();
             // Recargas y pagos de servicios (issue 8): su boton va en este panel y sus lineas entran por agregarLinea.
             this.labelTotal.Text = "TOTAL: $0.00";
             this.labelTotal.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.labelTotal.TextAlign = ContentAlignment.MiddleRight;
             this.labelTotal.Font = new Font(FontFamily.GenericSansSerif, 20F);
-            this.labelTotal.Location = new Point(480, 14);
+            this.labelTotal.Location = new Point(490, 14);
             this.labelTotal.Size = new Size(300, 40);
             panelAbajo.Dock = DockStyle.Bottom;
             panelAbajo.Size = new Size(790, 66);
-            panelAbajo.Controls.AddRange(new Control[] { buttonQuitar, buttonCobrar, this.labelTotal });
+            panelAbajo.Controls.AddRange(new Control[] { buttonQuitar, buttonCobrar, buttonTickets, buttonGuardadas, this.labelTotal });
             this.ClientSize = new Size(790, 500);
             this.Controls.Add(this.dataGridViewVenta);
             this.Controls.Add(panelArriba);

@@ -49,6 +49,17 @@ namespace WelroRia.modelos
         }
 
         /// <summary>
+        /// The part of a payment applied to one sale (abonos_ventas.total), 0 when there is none.
+        /// </summary>
+        public double totalEnVenta(int abonoid, int ventaid)
+        {
+            List<String[]> parms = new List<string[]>();
+            parms.Add(new String[] { "@abonoid", abonoid.ToString() });
+            parms.Add(new String[] { "@ventaid", ventaid.ToString() });
+            return this.sql.consulta_double2("SELECT total FROM abonos_ventas WHERE abonoid=@abonoid AND ventaid=@ventaid", parms);
+        }
+
+        /// <summary>
         /// One row per sale covered by the payment, with the balance still owed on that sale as
         /// computed by the database function adeudoVenta.
         /// </summary>

@@ -54,6 +54,22 @@ namespace Tests
         }
 
         [Fact]
+        public void EleccionDeTecladoEnAjustesSeGuardaEnConfig()
+        {
+            Entorno.comoAdmin();
+            using (Principal p = new Principal())
+            {
+                p.Show();
+                ToolStripComboBox teclado = Entorno.campo<ToolStripComboBox>(p, "toolStripComboBoxTecladoPantall");
+                teclado.SelectedItem = "ACTIVADO";
+                Assert.True(new ConfigJsonModelo().getConfig().tecladoEnPantalla);
+                teclado.SelectedItem = "DESACTIVADO";
+                Assert.False(new ConfigJsonModelo().getConfig().tecladoEnPantalla);
+                Assert.False(Principal.USAR_TECLADO_TOUCH);
+            }
+        }
+
+        [Fact]
         public void SinLicenciaElInicioAbreLaActivacionYTermina()
         {
             Entorno.baseNueva();

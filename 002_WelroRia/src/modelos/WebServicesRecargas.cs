@@ -70,7 +70,7 @@ namespace WelroRia.modelos
                 int sinUso=0;
                 MessageBox.Show(noLogin.GetElementsByTagName("TEXTO")[sinUso].InnerText);
             }
-            return true;
+            return document.GetElementsByTagName("MENSAJE").Count == 0;
         }
 
         /// <summary>

@@ -29,6 +29,7 @@ namespace WelroRia
         private bool bloqueada;
         private bool ajustando;
         private string mensajeTurno;
+        private Dictionary<DataGridViewRow, List<string[]>> servicios = new Dictionary<DataGridViewRow, List<string[]>>();
 
         /// <summary>Numero de la ultima venta guardada.</summary>
         public int ultimaVenta { get; private set; }
@@ -66,6 +67,7 @@ namespace WelroRia
             string codigo = textBoxCodigo.Text.Trim();
             if (codigo == "") return null;
             if (bloqueada) return FECHA_MOVIDA;
+            if (string.Equals(codigo, Principal.CODIGO_RECARGAS, StringComparison.OrdinalIgnoreCase)) return abrirRecargas();
             if (comboBoxBascula.Items.Count > 0 && productos.buscarCodigo(codigo).Select("se_vende_por=1").Length > 0)
             {
                 ItemBascula bascula = (ItemBascula)comboBoxBascula.SelectedItem;
@@ -146,6 +148,25 @@ namespace WelroRia
             return error;
         }
 
+        /// <summary>
+        /// Linea de CODIGO_RECARGAS al importe de la recarga o pago que compro el dialogo; sus datos
+        /// del proveedor se guardan con la venta. Sin compra no agrega nada.
+        /// </summary>
+        public string agregarRecarga(RecargasForm recarga)
+        {
+            if (bloqueada) return FECHA_MOVIDA;
+            if (recarga.datosServicio == null) return "No se realizó la recarga o el pago";
+            ajustando = true;
+            int i = dataGridViewVenta.Rows.Add(Principal.CODIGO_RECARGAS, recarga.descripcion, 1, recarga.importe, recarga.importe, 0, 0, 0,
+                productos.buscarCodigo(Principal.CODIGO_RECARGAS).Rows[0]["tipo_unidad"], 0, 0, 0);
+            dataGridViewVenta.Rows[i].Tag = 1.0;
+            dataGridViewVenta.Rows[i].ReadOnly = true;
+            servicios[dataGridViewVenta.Rows[i]] = recarga.datosServicio;
+            ajustando = false;
+            actualizarTotal();
+            return null;
+        }
+
         public void quitarLinea(int fila)
         {
             if (fila < 0 || fila >= dataGridViewVenta.Rows.Count) return;
@@ -200,15 +221,17 @@ namespace WelroRia
             DataTable dt = new DataTable();
             foreach (string col in new string[] { "productoid", "cantidad", "precio", "descuento", "pz", "peso_tara", "tipo_unidad" })
                 dt.Columns.Add(col, col == "productoid" || col == "tipo_unidad" ? typeof(string) : typeof(double));
+            dt.Columns.Add("servicio", typeof(object));
             foreach (DataGridViewRow r in dataGridViewVenta.Rows)
                 dt.Rows.Add(r.Cells["codigo"].Value, r.Tag, r.Cells["precio"].Value, r.Cells["descuento"].Value, r.Cells["pz"].Value,
-                    r.Cells["tara"].Value, r.Cells["unidad"].Value);
+                    r.Cells["tara"].Value, r.Cells["unidad"].Value, servicios.ContainsKey(r) ? servicios[r] : null);
             return dt;
         }
 
         public void limpiar()
         {
             dataGridViewVenta.Rows.Clear();
+            servicios.Clear();
             textBoxCodigo.Clear();
             actualizarTotal();
         }
@@ -337,12 +360,20 @@ namespace WelroRia
             textBoxCodigo.Focus();
         }
 
+        private string abrirRecargas()
+        {
+            if (!Principal.RECARGAS_DISPONIBLES) return "Las recargas y pagos de servicios no están activos";
+            using (RecargasForm form = new RecargasForm())
+                return form.ShowDialog(this) == DialogResult.OK ? agregarRecarga(form) : null;
+        }
+
         private void Caja_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.F1) buscarProducto();
             else if (e.KeyCode == Keys.F12) abrirCobro();
             else if (e.KeyCode == Keys.F5) abrirTickets();
             else if (e.KeyCode == Keys.F6) abrirGuardadas();
+            else if (e.KeyCode == Keys.F8 && Principal.RECARGAS_DISPONIBLES) mostrar(abrirRecargas());
             else if (e.KeyCode == Keys.Delete && dataGridViewVenta.Focused && dataGridViewVenta.CurrentRow != null)
                 quitarLinea(dataGridViewVenta.CurrentRow.Index);
             else return;
@@ -404,7 +435,9 @@ namespace WelroRia
             this.comboBoxBascula.Size = new Size(160, 21);
             panelArriba.Dock = DockStyle.Top;
             panelArriba.Height = 46;
-            panelArriba.Controls.AddRange(new Control[] { labelCodigo, this.textBoxCodigo, buttonBuscar, this.comboBoxBascula });
+            Button buttonRecargas = new Button { Text = "(F8) Recargas", Location = new Point(610, 10), Size = new Size(110, 26), Visible = Principal.RECARGAS_DISPONIBLES };
+            buttonRecargas.Click += (s, e) => mostrar(abrirRecargas());
+            panelArriba.Controls.AddRange(new Control[] { labelCodigo, this.textBoxCodigo, buttonBuscar, this.comboBoxBascula, buttonRecargas });
             this.dataGridViewVenta.Dock = DockStyle.Fill;
             this.dataGridViewVenta.AllowUserToAddRows = false;
             this.dataGridViewVenta.AllowUserToDeleteRows = false;
@@ -439,7 +472,6 @@ namespace WelroRia
             buttonGuardadas.Location = new Point(370, 14);
             buttonGuardadas.Size = new Size(110, 40);
             buttonGuardadas.Click += (s, e) => abrirGuardadas();
-            // Recargas y pagos de servicios (issue 8): su boton va en este panel y sus lineas entran por agregarLinea.
             this.labelTotal.Text = "TOTAL: $0.00";
             this.labelTotal.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.labelTotal.TextAlign = ContentAlignment.MiddleRight;

@@ -12,9 +12,8 @@ using WelroRia.pojos;
 namespace WelroRia
 {
     /// <summary>
-    /// Recarga de tiempo aire o pago de servicio desde la caja: servicios y productos del proveedor,
-    /// telefono (recarga) o referencia y monto (pago) y la compra. Al comprar deja el importe de la
-    /// linea y los datos de ventas_productos_servicios.
+    /// Recarga (telefono) o pago de servicio (referencia y monto) desde la caja con los productos del
+    /// proveedor; al comprar deja el importe, la descripcion y los datos de ventas_productos_servicios.
     /// </summary>
     public class RecargasForm : Form
     {
@@ -28,28 +27,21 @@ namespace WelroRia
         private DataTable productos = new DataTable();
         private WebServicesRecargas ws = new WebServicesRecargas();
 
-        /// <summary>Importe de la linea de venta: monto mas comision.</summary>
+        /// <summary>Importe de la linea (monto mas comision), su descripcion y las columnas y valores de ventas_productos_servicios (sin id).</summary>
         public double importe { get; private set; }
-        /// <summary>Columnas y valores de ventas_productos_servicios (sin id).</summary>
+        public string descripcion { get; private set; }
         public List<string[]> datosServicio { get; private set; }
 
         public RecargasForm()
         {
             InitializeComponent();
-            foreach (string c in new string[] { "id_servicio", "servicio", "id_producto", "nombre", "monto", "tipo" })
-            {
-                productos.Columns.Add(c);
-            }
+            foreach (string c in new string[] { "id_servicio", "servicio", "id_producto", "nombre", "monto", "tipo" }) productos.Columns.Add(c);
             XmlDocument doc = ws.listarProductos();
             if (doc == null) return;
             foreach (XmlNode p in doc.SelectNodes("//PRODUCTO"))
             {
                 DataRow r = productos.NewRow();
-                foreach (DataColumn c in productos.Columns)
-                {
-                    XmlNode n = p.SelectSingleNode(c.ColumnName.ToUpper());
-                    r[c] = n == null ? "" : n.InnerText;
-                }
+                foreach (DataColumn c in productos.Columns) r[c] = p.SelectSingleNode(c.ColumnName.ToUpper())?.InnerText ?? "";
                 productos.Rows.Add(r);
                 if (!comboBoxServicio.Items.Contains(r["servicio"])) comboBoxServicio.Items.Add(r["servicio"]);
             }
@@ -81,9 +73,7 @@ namespace WelroRia
         private DataRow producto()
         {
             foreach (DataRow r in productos.Rows)
-            {
                 if (r["servicio"].ToString() == comboBoxServicio.Text && r["nombre"].ToString() == comboBoxProducto.Text) return r;
-            }
             return null;
         }
 
@@ -107,18 +97,13 @@ namespace WelroRia
             double monto;
             if (recarga && telefono == "") return mostrar("Escriba el número de teléfono");
             if (!recarga && referencia == "") return mostrar("Escriba la referencia");
-            if (!double.TryParse(textBoxMonto.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out monto) || monto <= 0)
-            {
-                return mostrar("Escriba el monto");
-            }
+            if (!double.TryParse(textBoxMonto.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out monto) || monto <= 0) return mostrar("Escriba el monto");
             int idServicio = Convert.ToInt32(p["id_servicio"]), idProducto = Convert.ToInt32(p["id_producto"]);
             ResultRecargaPojo r = ws.procesarFront(telefono, idServicio, idProducto, referencia, monto);
-            if (r.codigo == -1)
-            {
-                r = ws.confirmarTransaccion(telefono, idServicio, idProducto, referencia, monto);
-            }
+            if (r.codigo == -1) r = ws.confirmarTransaccion(telefono, idServicio, idProducto, referencia, monto);
             if (r.error) return mostrar(r.texto == "" ? "El proveedor no respondió" : r.texto);
             importe = monto + (double)r.comision;
+            descripcion = p["nombre"] + "(" + p["servicio"] + ")";
             datosServicio = new List<string[]> { new string[] { "servicio", p["servicio"].ToString() },
                 new string[] { "telefono", telefono }, new string[] { "id_tx", r.idTx }, new string[] { "num_autorizacion", r.noAutorizacion },
                 new string[] { "comision", r.comision.ToString(CultureInfo.InvariantCulture) }, new string[] { "referencia", referencia },

@@ -92,6 +92,17 @@ namespace WelroRia.modelos
                     + "(SELECT SUM(ci2.porcentaje) AS suma FROM productos_impuestos x2 INNER JOIN cat_impuestos ci2 ON ci2.PK_impuesto=x2.fk_impuesto AND ci2.estatus=1"
                     + " WHERE x2.productoid=@productoid#) t WHERE x.productoid=@productoid#;"
                     + "UPDATE productos SET existencia=existencia-@cantidad# WHERE productoid=@productoid# AND utiliza_inventario=1;").Replace("#", i.ToString());
+                // Recargas y pagos de servicios: los datos del proveedor van con el id de su linea.
+                List<string[]> servicio = lineas.Columns.Contains("servicio") ? r["servicio"] as List<string[]> : null;
+                if (servicio == null) continue;
+                string columnas = "", valores = "";
+                foreach (string[] d in servicio)
+                {
+                    columnas += "," + d[0];
+                    valores += ",@" + d[0] + i;
+                    p.Add(new string[] { "@" + d[0] + i, d[1] });
+                }
+                s += "INSERT INTO ventas_productos_servicios (id" + columnas + ") VALUES (@idLinea" + valores + ");";
             }
             if (!credito && efectivo > 0)
             {

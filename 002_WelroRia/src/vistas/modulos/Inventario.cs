@@ -188,11 +188,11 @@ namespace WelroRia.vistas.modulos
             textBoxCantidad = new TextBox { Location = new Point(80, 10), Size = new Size(90, 20) };
             textBoxCantidad.KeyPress += textBoxCantidad_KeyPress;
             textBoxComentario = new TextBox { Location = new Point(270, 10), Size = new Size(300, 20), MaxLength = 255 };
-            radioButtonAgregar = new RadioButton { Text = "Agregar", Location = new Point(590, 10), AutoSize = true, Checked = true };
-            radioButtonQuitar = new RadioButton { Text = "Quitar", Location = new Point(680, 10), AutoSize = true };
-            Button buttonAjuste = new Button { Text = "(F3) Ajuste", Location = new Point(760, 6), Size = new Size(110, 28) };
+            radioButtonAgregar = new RadioButton { Text = "Agregar", Location = new Point(585, 10), AutoSize = true, Checked = true };
+            radioButtonQuitar = new RadioButton { Text = "Quitar", Location = new Point(690, 10), AutoSize = true };
+            Button buttonAjuste = new Button { Text = "(F3) Ajuste", Location = new Point(785, 6), Size = new Size(100, 28) };
             buttonAjuste.Click += buttonAjuste_Click;
-            Button buttonMerma = new Button { Text = "(F4) Merma", Location = new Point(880, 6), Size = new Size(110, 28) };
+            Button buttonMerma = new Button { Text = "(F4) Merma", Location = new Point(890, 6), Size = new Size(100, 28) };
             buttonMerma.Click += buttonMerma_Click;
             labelMensaje = new Label { Location = new Point(8, 42), Size = new Size(800, 20) };
             panelAjuste.Controls.Add(new Label { Text = "Cantidad", Location = new Point(8, 13), AutoSize = true });
@@ -209,6 +209,7 @@ namespace WelroRia.vistas.modulos
             tabControl.TabPages.AddRange(new TabPage[] { tabExistencias, tabPorComprar });
             Controls.Add(tabControl);
             ClientSize = new Size(1000, 600);
+            ForeColor = SystemColors.ControlText;
             KeyPreview = true;
             KeyDown += Inventario_KeyDown;
             Text = "INVENTARIO";

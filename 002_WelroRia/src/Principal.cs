@@ -304,7 +304,7 @@ namespace WelroRia {
                     // If not lets create the form and also defines a control for the close event.
                     formcorte = new CorteCaja();
                     formcorte.Disposed += new EventHandler(formcorte_Disposed);
-                }
+                }else { formcorte.cargarCorteAbierto(); }
                 return formcorte;
             }
         }

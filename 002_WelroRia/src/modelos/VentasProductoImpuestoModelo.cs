@@ -45,7 +45,7 @@ namespace WelroRia.modelos
         {
             List<string[]> parametros = new List<string[]>();
             parametros.Add(new string[] { "@noVenta", noVenta.ToString() });
-            return this.sql.consulta2("select vpi.fk_impuesto,SUM(vpi.impuesto*vp.cantidad) as total,i.descripcion,i.porcentaje\r\n" +
+            return this.sql.consulta2("select vpi.fk_impuesto,ROUND(SUM(vpi.impuesto*vp.cantidad),2) as total,i.descripcion,i.porcentaje\r\n" +
                 "                from ventas_producto_impuesto vpi\r\n" +
                 "                inner join cat_impuestos i on i.PK_impuesto=vpi.fk_impuesto\r\n" +
                 "                inner join ventas_productos vp on vp.venta_productoid=vpi.venta_productoid AND vp.ventaid=@noVenta\r\n" +

@@ -201,6 +201,7 @@ namespace WelroRia.vistas.modulos
             this.Controls.Add(derecha);
             this.Controls.Add(arriba);
             this.ClientSize = new Size(900, 500);
+            this.ForeColor = SystemColors.ControlText;
             this.Text = "Clientes";
         }
     }

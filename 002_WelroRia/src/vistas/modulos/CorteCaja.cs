@@ -37,8 +37,6 @@ namespace WelroRia.vistas.modulos
         {
             InitializeComponent();
             cargarCorteAbierto();
-            // Principal keeps one instance; coming back to it (e.g. from the till) refreshes the amounts.
-            this.Activated += (s, e) => { if (corteid > 0) cargar(corteid); else cargarCorteAbierto(); };
         }
 
         /// <summary>Loads the logged-in cashier's open shift; false when the cashier has none.</summary>
@@ -178,7 +176,14 @@ namespace WelroRia.vistas.modulos
 
         private void buttonImprimir_Click(object sender, EventArgs e)
         {
-            if (!imprimir()) MessageBox.Show("No hay un corte que imprimir", "Atención");
+            try
+            {
+                if (!imprimir()) MessageBox.Show("No hay un corte que imprimir", "Atención");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("No se pudo imprimir: " + ex.Message, "Atención");
+            }
         }
 
         private void buttonCerrarCorte_Click(object sender, EventArgs e)
@@ -244,6 +249,7 @@ namespace WelroRia.vistas.modulos
                 grupo("VENTAS", VENTAS, 12), grupo("DINERO EN CAJA", CAJA, 332), grupo("PAGOS DE CONTADO", CONTADO, 652),
                 new Label { Text = "Detalle", Location = new Point(12, 343), AutoSize = true }, this.comboBoxDetalle, this.dataGridViewDetalle });
             this.ClientSize = new Size(964, 580);
+            this.ForeColor = SystemColors.ControlText;
             this.Text = "Corte de Caja";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -211,8 +211,8 @@ namespace WelroRia.vistas.modulos
             this.comboBoxDepartamento = control(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 555, 40, 110);
             etiqueta("Movimiento", 680, 40);
             this.comboBoxMovimiento = control(new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList }, 760, 40, 130);
-            this.buttonConsultar = control(new Button { Text = "Consultar", Height = 50 }, 910, 10, 100);
-            this.buttonExportar = control(new Button { Text = "Exportar", Height = 50 }, 1020, 10, 100);
+            this.buttonConsultar = control(new Button { Text = "Consultar", Height = 28 }, 910, 10, 100);
+            this.buttonExportar = control(new Button { Text = "Exportar", Height = 28 }, 910, 40, 100);
             this.comboBoxReporte.SelectedIndexChanged += new EventHandler(this.comboBoxReporte_SelectedIndexChanged);
             this.comboBoxOpcion.SelectedIndexChanged += new EventHandler(this.actualizarFiltros);
             this.textBoxValor.KeyDown += new KeyEventHandler(this.textBoxValor_KeyDown);
@@ -221,6 +221,7 @@ namespace WelroRia.vistas.modulos
             this.ClientSize = new Size(1140, 600);
             this.Controls.Add(this.dataGridViewReporte);
             this.Controls.Add(this.panelFiltros);
+            this.ForeColor = SystemColors.ControlText;
             this.Text = "Reportes";
             this.ResumeLayout(false);
         }

@@ -171,6 +171,32 @@ namespace Tests
             Assert.Equal("1", Entorno.mysql("SELECT COUNT(*) FROM notificaciones WHERE tipo=1 AND mensaje LIKE '%B2%GALLETAS%Existencia: 3%'"));
         }
 
+        /// <summary>Celda de la cantidad de una linea, donde escribe el teclado en pantalla.</summary>
+        public static DataGridViewCell cantidad(Caja caja, int fila)
+        {
+            IntPtr h = caja.Handle;
+            return Entorno.campo<DataGridView>(caja, "dataGridViewVenta").Rows[fila].Cells["cantidad"];
+        }
+
+        [Fact]
+        public void TecladoBorraYEscribeLaCantidadYElCobroConElTotalAnteriorSeRechaza()
+        {
+            Caja caja = abrir();
+            escanear(caja, "A1");
+            CobroForm anterior = pago(caja, "textBoxEfectivo", "20");
+            using (TecladoNumForm teclado = new TecladoNumForm(cantidad(caja, 0)))
+            {
+                teclado.pulsar("←");
+                Application.DoEvents();
+                Assert.Equal(20, caja.total());
+                teclado.pulsar("3");
+                Application.DoEvents();
+            }
+            Assert.Equal(60, caja.total());
+            Assert.Equal("El total cambió, cobre de nuevo", caja.cobrar(anterior));
+            Assert.Equal("0", Entorno.mysql("SELECT COUNT(*) FROM ventas"));
+        }
+
         [Fact]
         public void FechaMovidaBloqueaLaCaja()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using WelroRia;
@@ -97,6 +98,56 @@ namespace Tests
             Assert.Equal("15.00\t" + v + "\tadmin", Entorno.mysql("SELECT total,ventaid,usuario FROM abonos_devoluciones"));
             Assert.Equal("0.00\t0.00\t1", Entorno.mysql("SELECT a.total,av.total,(SELECT estatus FROM ventas WHERE ventaid=" + v + ") "
                 + "FROM abonos a JOIN abonos_ventas av USING(abonoid)"));
+        }
+
+        [Fact]
+        public void RecargaNoCambiaConElTecladoNiSeGuardaEnUnaVentaGuardada()
+        {
+            Caja caja = CajaTests.abrir();
+            int puerto;
+            Process proveedor = StubsTests.stub("recargas.py", out puerto);
+            try
+            {
+                using (RecargasParametrosForm f = new RecargasParametrosForm())
+                {
+                    Entorno.campo<TextBox>(f, "textBoxUrl").Text = "http://127.0.0.1:" + puerto;
+                    Assert.True(f.verificar());
+                }
+                using (RecargasForm r = new RecargasForm())
+                {
+                    Entorno.campo<ComboBox>(r, "comboBoxServicio").SelectedItem = "TELCEL";
+                    Entorno.campo<ComboBox>(r, "comboBoxProducto").SelectedItem = "TELCEL $50";
+                    Entorno.campo<TextBox>(r, "textBoxTelefono").Text = "5512345678";
+                    Assert.Null(r.comprar());
+                    Assert.Null(caja.agregarRecarga(r));
+                }
+            }
+            finally { proveedor.Kill(); }
+            using (TecladoNumForm teclado = new TecladoNumForm(CajaTests.cantidad(caja, 0))) teclado.pulsar("2");
+            Application.DoEvents();
+            Assert.Equal(50, caja.total());
+            Assert.StartsWith("Una venta con recarga", caja.guardarPendiente("MESA 1"));
+            Assert.Equal("0", Entorno.mysql("SELECT COUNT(*) FROM ventas_pendientes"));
+        }
+
+        [Fact]
+        public void EnterGuardaUnaReferenciaNuevaYSiNoEntranTodasLasLineasLaVentaSigueGuardada()
+        {
+            Caja caja = CajaTests.abrir();
+            CajaTests.escanear(caja, "M1");
+            CajaTests.escanear(caja, "A1");
+            caja.cambiarCantidad(1, 5);
+            VentasGuardadasForm guardadas = new VentasGuardadasForm(caja);
+            Entorno.campo<TextBox>(guardadas, "textBoxReferencia").Text = "MESA 2";
+            Assert.Null(guardadas.intro());
+            CajaTests.escanear(caja, "A1");
+            caja.cambiarCantidad(0, 6);
+            Assert.Null(caja.cobrar(CajaTests.pago(caja, "textBoxEfectivo", "120")));
+            CajaTests.escanear(caja, "M1");
+            Assert.StartsWith("No se recuperó la venta MESA 2; sigue guardada:\nNo hay existencia suficiente de A1", guardadas.intro());
+            Assert.Equal(1, caja.lineas().Rows.Count);
+            Assert.Equal(10, caja.total());
+            Assert.Single(guardadas.listar().Rows);
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace WelroRia
         private const string FECHA_MOVIDA = "La fecha del sistema cambió. Inicie de nuevo el programa para poder vender.";
         private bool bloqueada;
         private bool ajustando;
+        private static int enviandoFacturas;
         private string mensajeTurno;
         private Dictionary<DataGridViewRow, List<string[]>> servicios = new Dictionary<DataGridViewRow, List<string[]>>();
 
@@ -245,6 +246,7 @@ namespace WelroRia
             if (dataGridViewVenta.Rows.Count == 0) return "No hay productos en la venta";
             string error = comprobarTurno() ?? pago.validar();
             if (error != null) return error;
+            if (Math.Round(pago.total - total(), 2) != 0) return "El total cambió, cobre de nuevo";
             DataTable dt = lineas();
             try
             {
@@ -260,8 +262,9 @@ namespace WelroRia
             foreach (DataRow r in dt.Rows)
                 if (r["productoid"].ToString() != Principal.CODIGO_RECARGAS) codigos.Add(r["productoid"].ToString());
             if (codigos.Count > 0) new NotificacionesModelo().comprobarInsercionNotificacion(codigos);
-            if (Principal.FACTURACION)
-                new Thread(() => { try { new Ventas_Modelo().enviarTicketsParaFacturar(); } catch (Exception) { } }) { IsBackground = true }.Start();
+            // One sender at a time, so two sales in a row don't post the same ticket twice.
+            if (Principal.FACTURACION && Interlocked.CompareExchange(ref enviandoFacturas, 1, 0) == 0)
+                new Thread(() => { try { new Ventas_Modelo().enviarTicketsParaFacturar(); } catch (Exception) { } finally { enviandoFacturas = 0; } }) { IsBackground = true }.Start();
             try
             {
                 new Ticket_Modelo().imprimirVenta(ultimaVenta, false);
@@ -279,6 +282,8 @@ namespace WelroRia
             referencia = referencia.Trim();
             if (referencia == "") return "Escriba la referencia de la venta";
             if (dataGridViewVenta.Rows.Count == 0) return "No hay productos en la venta";
+            foreach (DataGridViewRow r in dataGridViewVenta.Rows)
+                if (servicios.ContainsKey(r)) return "Una venta con recarga o pago de servicio no se puede guardar; cóbrela o quite esa línea";
             if (pendientes.getPorRefUltima7Dias(referencia).Rows.Count > 0) return "Ya hay una venta guardada con la referencia " + referencia;
             if (pendientes.guardar(referencia, Principal.usuario, lineas()) <= 0) return "No se pudo guardar la venta";
             limpiar();
@@ -287,7 +292,8 @@ namespace WelroRia
 
         /// <summary>
         /// Regresa a la caja las lineas de la venta guardada con esa referencia, con el precio de
-        /// hoy, y la quita de las guardadas.
+        /// hoy, y la quita de las guardadas. Si alguna linea no entra, la caja queda como estaba y
+        /// la venta sigue guardada.
         /// </summary>
         public string recuperarPendiente(string referencia)
         {
@@ -295,11 +301,22 @@ namespace WelroRia
             DataTable dt = pendientes.getPorRefUltima7Dias(referencia.Trim());
             if (dt.Rows.Count == 0) return "No hay una venta guardada con la referencia " + referencia;
             int id = Convert.ToInt32(dt.Rows[dt.Rows.Count - 1]["venta_pendienteid"]);
+            int antes = dataGridViewVenta.Rows.Count;
+            List<object> cantidades = new List<object>();
+            foreach (DataGridViewRow r in dataGridViewVenta.Rows) cantidades.Add(r.Tag);
             string errores = "";
             foreach (DataRow r in pendientes.codigos(id).Rows)
                 errores += agregarLinea(r["productoid"].ToString(), Convert.ToDouble(r["cantidad"]), 0, 0) + "\n";
-            pendientes.eliminar(id);
-            return errores.Trim() == "" ? null : errores.Trim();
+            if (errores.Trim() == "")
+            {
+                pendientes.eliminar(id);
+                return null;
+            }
+            while (dataGridViewVenta.Rows.Count > antes) dataGridViewVenta.Rows.RemoveAt(antes);
+            for (int i = 0; i < antes; i++)
+                if (!dataGridViewVenta.Rows[i].Tag.Equals(cantidades[i])) cambiarCantidad(i, (double)cantidades[i]);
+            actualizarTotal();
+            return "No se recuperó la venta " + referencia.Trim() + "; sigue guardada:\n" + errores.Trim();
         }
 
         private void mostrar(string mensaje)
@@ -341,11 +358,15 @@ namespace WelroRia
         {
             if (dataGridViewVenta.Rows.Count == 0) return;
             dataGridViewVenta.EndEdit();
-            using (CobroForm form = new CobroForm(total()))
+            // After the reprice that ending the edit queued, so the payment screen shows the new total.
+            BeginInvoke((Action)(() =>
             {
-                if (form.ShowDialog(this) == DialogResult.OK) mostrar(cobrar(form));
-            }
-            textBoxCodigo.Focus();
+                using (CobroForm form = new CobroForm(total()))
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK) mostrar(cobrar(form));
+                }
+                textBoxCodigo.Focus();
+            }));
         }
 
         private void abrirTickets()
@@ -373,7 +394,7 @@ namespace WelroRia
             else if (e.KeyCode == Keys.F12) abrirCobro();
             else if (e.KeyCode == Keys.F5) abrirTickets();
             else if (e.KeyCode == Keys.F6) abrirGuardadas();
-            else if (e.KeyCode == Keys.F8 && Principal.RECARGAS_DISPONIBLES) mostrar(abrirRecargas());
+            else if (e.KeyCode == Keys.F8 && Principal.RECARGAS_DISPONIBLES) { mostrar(abrirRecargas()); textBoxCodigo.Focus(); }
             else if (e.KeyCode == Keys.Delete && dataGridViewVenta.Focused && dataGridViewVenta.CurrentRow != null)
                 quitarLinea(dataGridViewVenta.CurrentRow.Index);
             else return;
@@ -390,8 +411,12 @@ namespace WelroRia
         private void dataGridViewVenta_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             if (ajustando || e.RowIndex < 0 || dataGridViewVenta.Columns[e.ColumnIndex].Name != "cantidad") return;
+            DataGridViewRow r = dataGridViewVenta.Rows[e.RowIndex];
+            string texto = Convert.ToString(r.Cells[e.ColumnIndex].Value);
+            // A top-up line keeps its amount; a value still being typed ("", "0", "0.", "1.") keeps the last valid quantity.
+            if (r.ReadOnly || servicios.ContainsKey(r) || texto.EndsWith(".") || texto.Trim('0', '.') == "") return;
             double cantidad;
-            if (!double.TryParse(Convert.ToString(dataGridViewVenta.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out cantidad)) cantidad = -1;
+            if (!double.TryParse(texto, out cantidad)) cantidad = -1;
             int fila = e.RowIndex;
             // After the edit ends, so the reverted or repriced values are not overwritten by the editor.
             BeginInvoke((Action)(() => mostrar(cambiarCantidad(fila, cantidad))));
@@ -399,7 +424,7 @@ namespace WelroRia
 
         private void dataGridViewVenta_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || dataGridViewVenta.Columns[e.ColumnIndex].Name != "cantidad") return;
+            if (e.RowIndex < 0 || dataGridViewVenta.Columns[e.ColumnIndex].Name != "cantidad" || dataGridViewVenta.Rows[e.RowIndex].ReadOnly) return;
             Rectangle celda = dataGridViewVenta.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             Point punto = dataGridViewVenta.PointToScreen(new Point(celda.Right, celda.Bottom));
             Teclado.mostrarNumerico(dataGridViewVenta.Rows[e.RowIndex].Cells[e.ColumnIndex], punto.X, punto.Y);
@@ -436,7 +461,7 @@ namespace WelroRia
             panelArriba.Dock = DockStyle.Top;
             panelArriba.Height = 46;
             Button buttonRecargas = new Button { Text = "(F8) Recargas", Location = new Point(610, 10), Size = new Size(110, 26), Visible = Principal.RECARGAS_DISPONIBLES };
-            buttonRecargas.Click += (s, e) => mostrar(abrirRecargas());
+            buttonRecargas.Click += (s, e) => { mostrar(abrirRecargas()); textBoxCodigo.Focus(); };
             panelArriba.Controls.AddRange(new Control[] { labelCodigo, this.textBoxCodigo, buttonBuscar, this.comboBoxBascula, buttonRecargas });
             this.dataGridViewVenta.Dock = DockStyle.Fill;
             this.dataGridViewVenta.AllowUserToAddRows = false;

@@ -31,6 +31,14 @@ namespace WelroRia.vistas.modales
             return dtGuardadas;
         }
 
+        /// <summary>Enter en la referencia: recupera la venta si hay una guardada con ella, si no guarda la de la caja.</summary>
+        public string intro()
+        {
+            string referencia = textBoxReferencia.Text;
+            bool guardada = new WelroRia.modelos.VentasPendientesModelo().getPorRefUltima7Dias(referencia.Trim()).Rows.Count > 0;
+            return guardada ? caja.recuperarPendiente(referencia) : caja.guardarPendiente(referencia);
+        }
+
         private void terminar(string error)
         {
             if (error == null) DialogResult = DialogResult.OK;
@@ -40,6 +48,7 @@ namespace WelroRia.vistas.modales
         private void InitializeComponent()
         {
             this.textBoxReferencia = new TextBox { Location = new Point(85, 12), Size = new Size(180, 20) };
+            this.textBoxReferencia.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.SuppressKeyPress = true; terminar(intro()); } };
             Button buttonGuardar = new Button { Text = "Guardar la venta", Location = new Point(275, 10), Size = new Size(120, 24) };
             buttonGuardar.Click += (s, e) => terminar(caja.guardarPendiente(textBoxReferencia.Text));
             Button buttonRecuperar = new Button { Text = "Recuperar", Location = new Point(400, 10), Size = new Size(90, 24) };
@@ -56,7 +65,6 @@ namespace WelroRia.vistas.modales
             Button buttonCerrar = new Button { Text = "Cerrar", DialogResult = DialogResult.Cancel, Location = new Point(410, 305), Size = new Size(80, 24) };
             this.Controls.AddRange(new Control[] { new Label { Text = "Referencia", Location = new Point(10, 15), AutoSize = true },
                 this.textBoxReferencia, buttonGuardar, buttonRecuperar, this.dataGridViewGuardadas, buttonCerrar });
-            this.AcceptButton = buttonRecuperar;
             this.CancelButton = buttonCerrar;
             this.ClientSize = new Size(500, 340);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -163,7 +163,8 @@ namespace Tests
         public void VenderSinExistenciaGuardadoLoSigueLaCaja()
         {
             Entorno.comoAdmin();
-            Assert.False(Principal.VENDER_SIN_INVENTARIO);
+            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,existencia,departamento,tipo_producto,tipo_unidad) VALUES ('P1','PAN',10,1,'OTRO',1010101,'H87')");
+            using (Caja caja = new Caja()) Assert.NotNull(caja.agregarLinea("P1", 3, 0, 0));
             using (ParametrosGenerales f = new ParametrosGenerales())
             {
                 Entorno.campo<CheckBox>(f, "checkBoxVentaSinExistencia").Checked = true;
@@ -171,7 +172,7 @@ namespace Tests
                 Entorno.campo<NumericUpDown>(f, "numericUpDownUtilidad").Value = 35.5M;
                 Assert.True(f.guardar());
             }
-            Assert.True(Principal.VENDER_SIN_INVENTARIO);
+            using (Caja caja = new Caja()) Assert.Null(caja.agregarLinea("P1", 3, 0, 0));
             Assert.Equal("0.000", Principal.FORMATO_STRING_DECIMALES);
             Assert.Equal("1\t1\t35.50\t0", Entorno.mysql("SELECT venta_sin_existencia,tres_digitos,porcentaje_utilidad,cambio_en_vales FROM parametros"));
         }

@@ -55,7 +55,11 @@ namespace Tests
             Process p = portal();
             try
             {
-                using (Facturar f = new Facturar()) f.enviar();
+                using (Facturar f = new Facturar())
+                {
+                    f.enviar();
+                    Assert.Equal("Tickets enviados: 2 de 2", Entorno.campo<Label>(f, "labelMensaje").Text);
+                }
                 Assert.Equal("2", Entorno.mysql("SELECT COUNT(*) FROM ventas WHERE factura=1"));
                 WebClient w = new WebClient();
                 w.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("usuario:password"));

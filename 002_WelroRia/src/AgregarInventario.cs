@@ -159,7 +159,7 @@ namespace WelroRia
     {
       // KeyPreview is on, so these keys reach the form whichever field has focus.
       if (e.KeyCode == Keys.Escape)
-        base.Dispose();
+        this.Close();
       else if (e.KeyCode == Keys.F12)
         this.aceptar();
       else if (e.KeyCode == Keys.P)

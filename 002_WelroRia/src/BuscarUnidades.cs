@@ -44,7 +44,7 @@ namespace WelroRia
         private void busqueda()
         {
             // Same filter as BuscarProductos: the text anywhere in the code or the name.
-            string texto = TextBox_codigo.Text.Replace("'", "''");
+            string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
             dtUnidades.DefaultView.RowFilter = "pkUnidad LIKE '%" + texto + "%' OR nombre LIKE '%" + texto + "%'";
         }
 

@@ -150,7 +150,7 @@ namespace WelroRia
         {
             if (e.KeyCode == Keys.Escape)
             {
-                this.Dispose();
+                this.Close();
             }
             else if (e.KeyCode == Keys.F1)
             {

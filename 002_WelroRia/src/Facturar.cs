@@ -43,8 +43,14 @@ namespace WelroRia
             checkBoxImprimir.Checked = Principal.FACTURACION_IMPRIMIR_PARAMETROS_TICKET;
         }
 
-        public void guardar()
+        public bool guardar()
         {
+            int numero;
+            if (!int.TryParse(textBoxComercio.Text, out numero) || !int.TryParse(textBoxSucursal.Text, out numero))
+            {
+                labelMensaje.Text = "El número de comercio y el de sucursal deben ser números enteros";
+                return false;
+            }
             modeloComercio.actualizar("1", new List<string[]> { new string[] { "urlWS", textBoxUrl.Text },
                 new string[] { "usuario", textBoxUsuario.Text }, new string[] { "password", textBoxPassword.Text },
                 new string[] { "no_comercio", textBoxComercio.Text }, new string[] { "no_sucursal", textBoxSucursal.Text } });
@@ -53,6 +59,7 @@ namespace WelroRia
                 new string[] { "facturacion_imprimir_parametros_ticket", checkBoxImprimir.Checked ? "1" : "0" } });
             Principal.FACTURACION = checkBoxFacturacion.Checked;
             Principal.FACTURACION_IMPRIMIR_PARAMETROS_TICKET = checkBoxImprimir.Checked;
+            return true;
         }
 
         /// <summary>
@@ -60,7 +67,7 @@ namespace WelroRia
         /// </summary>
         public ResultadoJson probar()
         {
-            guardar();
+            if (!guardar()) return null;
             ResultadoJson r = modeloComercio.validarDatosUsuario();
             labelMensaje.Text = r == null ? "Sin respuesta del portal" : (r.resultado > 0 ? "Acceso correcto: " : "Acceso denegado: ") + r.descripcion;
             return r;
@@ -68,9 +75,11 @@ namespace WelroRia
 
         public void enviar()
         {
-            guardar();
-            new Ventas_Modelo().enviarTicketsParaFacturar();
-            labelMensaje.Text = "Tickets enviados";
+            if (!guardar()) return;
+            Ventas_Modelo modelo = new Ventas_Modelo();
+            int pendientes = modelo.contarTicketsPorFacturar();
+            modelo.enviarTicketsParaFacturar();
+            labelMensaje.Text = "Tickets enviados: " + (pendientes - modelo.contarTicketsPorFacturar()) + " de " + pendientes;
         }
 
         /// <summary>
@@ -119,7 +128,7 @@ namespace WelroRia
             this.textBoxSucursal = caja("No. sucursal", 124, 80);
             this.checkBoxFacturacion = new CheckBox { Text = "Facturación activa", Location = new Point(440, 12), AutoSize = true };
             this.checkBoxImprimir = new CheckBox { Text = "Imprimir datos de facturación en el ticket", Location = new Point(440, 40), AutoSize = true };
-            boton("Guardar", 440, 70, (s, e) => { guardar(); labelMensaje.Text = "Guardado"; });
+            boton("Guardar", 440, 70, (s, e) => { if (guardar()) labelMensaje.Text = "Guardado"; });
             boton("Probar", 560, 70, (s, e) => probar());
             boton("Enviar", 680, 70, (s, e) => enviar());
             this.labelMensaje = new Label { Location = new Point(440, 105), Size = new Size(350, 40) };

@@ -715,6 +715,14 @@ namespace WelroRia.modelos
             }
         }
         /// <summary>
+        /// Tickets que enviarTicketsParaFacturar enviaria ahora.
+        /// </summary>
+        public int contarTicketsPorFacturar()
+        {
+            return sql.consulta_int2("SELECT COUNT(*) FROM ventas v WHERE v.factura = 0 AND v.estatus=0 AND v.fecha >= date_sub(CURDATE(), INTERVAL 5 DAY)", null);
+        }
+
+        /// <summary>
         /// Sends each non-cancelled, uninvoiced ticket from the last 5 days, one request per
         /// ticket. A ticket that fails stays with factura=0 and is sent again on later runs while
         /// it is still inside the window.

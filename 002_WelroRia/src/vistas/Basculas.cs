@@ -41,7 +41,7 @@ namespace WelroRia.vistas
             {
                 if (row.IsNewRow || row.Cells[1].Value == null)
                     continue;
-                if (!int.TryParse(Convert.ToString(row.Cells[2].Value), out puerto))
+                if (!int.TryParse(Convert.ToString(row.Cells[2].Value), out puerto) || puerto < 1 || puerto > 65535)
                     return -1;
                 string nombreModelo = Convert.ToString(row.Cells[0].Value);
                 FuncGen.Basculas modelo = modelos.FirstOrDefault(m => m.Nombre == nombreModelo);
@@ -60,7 +60,7 @@ namespace WelroRia.vistas
         {
             if (guardar() < 0)
             {
-                MessageBox.Show("El puerto debe ser un número entero", "Atención");
+                MessageBox.Show("El puerto debe ser un número entero de 1 a 65535", "Atención");
                 return;
             }
             Close();

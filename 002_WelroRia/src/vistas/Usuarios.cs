@@ -200,6 +200,7 @@ namespace WelroRia.vistas
             labelMensaje.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             labelMensaje.ForeColor = Color.Red;
             this.ClientSize = new Size(870, 550);
+            this.ForeColor = SystemColors.ControlText;
             this.Text = "Usuarios";
             this.ResumeLayout(false);
         }

@@ -51,20 +51,25 @@ namespace WelroRia
         }
 
         /// <summary>
-        /// Sin licencia valida abre la activacion; el programa sigue solo si despues la hay.
+        /// Sin licencia valida, o con su vigencia agotada mas alla de 10 dias de tolerancia, abre
+        /// la activacion; el programa sigue solo si despues la hay.
         /// </summary>
         public static bool comprobarLicencia()
         {
             Parametros_Modelo modelo = new Parametros_Modelo(Principal.string_conector);
-            if (modelo.comprobarRegistroSistema2() == 0)
+            if (modelo.comprobarRegistroSistema2() == 0 || modelo.comprobarDiasRestantes() < -10)
             {
                 Paso1Activacion activacion = new Paso1Activacion(true);
                 activacion.ShowDialog();
                 activacion.Dispose();
-                return modelo.comprobarRegistroSistema2() != 0;
+                return modelo.comprobarRegistroSistema2() != 0 && modelo.comprobarDiasRestantes() >= -10;
             }
             int dias = modelo.comprobarDiasRestantes();
-            if (dias < 20)
+            if (dias < 0)
+            {
+                MessageBox.Show("La vigencia del producto se ha agotado. \nTolerancia máxima de uso: " + (dias + 10) + " dias", "Atención");
+            }
+            else if (dias < 20)
             {
                 MessageBox.Show("La vigencia del producto está por agotarse. \nDias restantes de uso: " + dias, "Atención");
             }

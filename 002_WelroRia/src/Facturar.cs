@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using WelroRia.modelos;
 using WelroRia.pojos;
+using WelroRia.lib;
 
 namespace WelroRia
 {
@@ -104,10 +105,7 @@ namespace WelroRia
 
         private TextBox caja(string texto, int y, int ancho)
         {
-            Controls.Add(new Label { Text = texto, Location = new Point(12, y + 3), AutoSize = true });
-            TextBox t = new TextBox { Location = new Point(120, y), Size = new Size(ancho, 20) };
-            Controls.Add(t);
-            return t;
+            return Herramientas2.cajaConEtiqueta(this, texto, 12, 120, y, ancho);
         }
 
         private Button boton(string texto, int x, int y, EventHandler alClic)

@@ -57,14 +57,14 @@ namespace WelroRia
         public static bool comprobarLicencia()
         {
             Parametros_Modelo modelo = new Parametros_Modelo(Principal.string_conector);
-            if (modelo.comprobarRegistroSistema2() == 0 || modelo.comprobarDiasRestantes() < -10)
+            int dias = modelo.comprobarDiasRestantes();
+            if (modelo.comprobarRegistroSistema2() == 0 || dias < -10)
             {
                 Paso1Activacion activacion = new Paso1Activacion(true);
                 activacion.ShowDialog();
                 activacion.Dispose();
                 return modelo.comprobarRegistroSistema2() != 0 && modelo.comprobarDiasRestantes() >= -10;
             }
-            int dias = modelo.comprobarDiasRestantes();
             if (dias < 0)
             {
                 MessageBox.Show("La vigencia del producto se ha agotado. \nTolerancia máxima de uso: " + (dias + 10) + " dias", "Atención");

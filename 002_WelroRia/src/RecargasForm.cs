@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using WelroRia.modelos;
 using WelroRia.pojos;
+using WelroRia.lib;
 
 namespace WelroRia
 {
@@ -115,10 +116,7 @@ namespace WelroRia
 
         private TextBox caja(string texto, int y)
         {
-            Controls.Add(new Label { Text = texto, Location = new Point(12, y + 3), AutoSize = true });
-            TextBox t = new TextBox { Location = new Point(100, y), Size = new Size(180, 20) };
-            Controls.Add(t);
-            return t;
+            return Herramientas2.cajaConEtiqueta(this, texto, 12, 100, y, 180);
         }
 
         private void InitializeComponent()

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia
 {
@@ -90,10 +91,7 @@ namespace WelroRia
 
         private TextBox caja(string texto, int y)
         {
-            Controls.Add(new Label { Text = texto, Location = new Point(12, y + 3), AutoSize = true });
-            TextBox t = new TextBox { Location = new Point(140, y), Size = new Size(260, 20) };
-            Controls.Add(t);
-            return t;
+            return Herramientas2.cajaConEtiqueta(this, texto, 12, 140, y, 260);
         }
 
         private void InitializeComponent()

@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia
 {
@@ -64,31 +65,22 @@ namespace WelroRia
             return true;
         }
 
-        private T agregar<T>(T c, string texto, int x, int y, int ancho, int alto) where T : Control
-        {
-            c.Text = texto;
-            c.Location = new Point(x, y);
-            c.Size = new Size(ancho, alto);
-            this.Controls.Add(c);
-            return c;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            agregar(new Label(), "Nombre", 12, 15, 80, 20);
-            textBoxNombre = agregar(new TextBox(), "", 95, 12, 300, 20);
-            agregar(new Label(), "Dirección", 12, 45, 80, 20);
-            textBoxDireccion = agregar(new TextBox(), "", 95, 42, 300, 20);
-            agregar(new Label(), "Estado", 12, 75, 80, 20);
-            comboBoxEstado = agregar(new ComboBox(), "", 95, 72, 200, 21);
+            Herramientas2.agregar(this, new Label(), "Nombre", 12, 15, 80, 20);
+            textBoxNombre = Herramientas2.agregar(this, new TextBox(), "", 95, 12, 300, 20);
+            Herramientas2.agregar(this, new Label(), "Dirección", 12, 45, 80, 20);
+            textBoxDireccion = Herramientas2.agregar(this, new TextBox(), "", 95, 42, 300, 20);
+            Herramientas2.agregar(this, new Label(), "Estado", 12, 75, 80, 20);
+            comboBoxEstado = Herramientas2.agregar(this, new ComboBox(), "", 95, 72, 200, 21);
             comboBoxEstado.DropDownStyle = ComboBoxStyle.DropDownList;
-            agregar(new Label(), "Teléfono", 12, 105, 80, 20);
-            textBoxTelefono = agregar(new TextBox(), "", 95, 102, 150, 20);
-            agregar(new Button(), "Guardar", 215, 135, 85, 28).Click += (s, e) => { if (guardar()) this.DialogResult = DialogResult.OK; };
-            Button cancelar = agregar(new Button(), "Cancelar", 310, 135, 85, 28);
+            Herramientas2.agregar(this, new Label(), "Teléfono", 12, 105, 80, 20);
+            textBoxTelefono = Herramientas2.agregar(this, new TextBox(), "", 95, 102, 150, 20);
+            Herramientas2.agregar(this, new Button(), "Guardar", 215, 135, 85, 28).Click += (s, e) => { if (guardar()) this.DialogResult = DialogResult.OK; };
+            Button cancelar = Herramientas2.agregar(this, new Button(), "Cancelar", 310, 135, 85, 28);
             cancelar.DialogResult = DialogResult.Cancel;
-            labelMensaje = agregar(new Label(), "", 12, 170, 385, 20);
+            labelMensaje = Herramientas2.agregar(this, new Label(), "", 12, 170, 385, 20);
             labelMensaje.ForeColor = Color.Red;
             this.CancelButton = cancelar;
             this.ClientSize = new Size(410, 195);

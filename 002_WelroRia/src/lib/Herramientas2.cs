@@ -6,6 +6,27 @@ namespace WelroRia.lib
     class Herramientas2
     {
         /// <summary>
+        /// Agrega al contenedor un control con su texto, posicion y tamaño, y lo devuelve.
+        /// </summary>
+        public static T agregar<T>(Control padre, T c, string texto, int x, int y, int ancho, int alto) where T : Control
+        {
+            c.Text = texto;
+            c.Location = new System.Drawing.Point(x, y);
+            c.Size = new System.Drawing.Size(ancho, alto);
+            padre.Controls.Add(c);
+            return c;
+        }
+
+        /// <summary>
+        /// Agrega una etiqueta en x y a su derecha, en xCaja, una caja de texto, que devuelve.
+        /// </summary>
+        public static TextBox cajaConEtiqueta(Control padre, string texto, int x, int xCaja, int y, int ancho)
+        {
+            padre.Controls.Add(new Label { Text = texto, Location = new System.Drawing.Point(x, y + 3), AutoSize = true });
+            return agregar(padre, new TextBox(), "", xCaja, y, ancho, 20);
+        }
+
+        /// <summary>
         /// Walks the control tree recursively and clears every TextBox at any depth, but does not
         /// look inside a TextBox's own children.
         /// </summary>

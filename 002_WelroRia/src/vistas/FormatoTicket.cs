@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FuncGen;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia.vistas
 {
@@ -75,19 +76,10 @@ namespace WelroRia.vistas
             if (guardar()) this.DialogResult = DialogResult.OK;
         }
 
-        private T agregar<T>(T c, string texto, int x, int y, int ancho, int alto) where T : Control
-        {
-            c.Text = texto;
-            c.Location = new Point(x, y);
-            c.Size = new Size(ancho, alto);
-            this.Controls.Add(c);
-            return c;
-        }
-
         private TextBox parte(string titulo, int x, int y)
         {
-            agregar(new Label(), titulo, x, y, 300, 18);
-            TextBox t = agregar(new TextBox(), "", x, y + 20, 300, 110);
+            Herramientas2.agregar(this, new Label(), titulo, x, y, 300, 18);
+            TextBox t = Herramientas2.agregar(this, new TextBox(), "", x, y + 20, 300, 110);
             t.Multiline = true;
             t.ScrollBars = ScrollBars.Vertical;
             t.Font = new Font(FontFamily.GenericMonospace, 9F);
@@ -101,11 +93,11 @@ namespace WelroRia.vistas
             textBoxPieContado = parte("Pie de venta de contado", 330, 10);
             textBoxPieAbono = parte("Pie de abono", 12, 145);
             textBoxPieCredito = parte("Pie de venta a crédito", 330, 145);
-            checkBoxDescuento = agregar(new CheckBox(), "Imprimir los descuentos en el ticket", 12, 282, 300, 22);
-            agregar(new Button(), "Guardar", 450, 280, 90, 28).Click += buttonGuardar_Click;
-            Button cancelar = agregar(new Button(), "Cancelar", 545, 280, 85, 28);
+            checkBoxDescuento = Herramientas2.agregar(this, new CheckBox(), "Imprimir los descuentos en el ticket", 12, 282, 300, 22);
+            Herramientas2.agregar(this, new Button(), "Guardar", 450, 280, 90, 28).Click += buttonGuardar_Click;
+            Button cancelar = Herramientas2.agregar(this, new Button(), "Cancelar", 545, 280, 85, 28);
             cancelar.DialogResult = DialogResult.Cancel;
-            labelMensaje = agregar(new Label(), "", 12, 312, 620, 20);
+            labelMensaje = Herramientas2.agregar(this, new Label(), "", 12, 312, 620, 20);
             labelMensaje.ForeColor = Color.Red;
             this.CancelButton = cancelar;
             this.ClientSize = new Size(645, 340);

@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia.vistas
 {
@@ -63,28 +64,19 @@ namespace WelroRia.vistas
             return avisar("Página de prueba enviada", true);
         }
 
-        private T agregar<T>(T c, string texto, int x, int y, int ancho, int alto) where T : Control
-        {
-            c.Text = texto;
-            c.Location = new Point(x, y);
-            c.Size = new Size(ancho, alto);
-            this.Controls.Add(c);
-            return c;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            agregar(new Label(), "Impresora de tickets", 12, 15, 120, 20);
-            textBoxImpresora = agregar(new TextBox(), "", 135, 12, 260, 20);
-            agregar(new Label(), "Ancho", 12, 45, 120, 20);
-            radioButton32 = agregar(new RadioButton(), "32 columnas", 135, 42, 110, 22);
-            radioButton40 = agregar(new RadioButton(), "40 columnas", 250, 42, 110, 22);
-            agregar(new Button(), "Página de prueba", 12, 78, 130, 28).Click += (s, e) => imprimirPrueba();
-            agregar(new Button(), "Guardar", 215, 78, 85, 28).Click += (s, e) => { if (guardar()) this.DialogResult = DialogResult.OK; };
-            Button cancelar = agregar(new Button(), "Cancelar", 310, 78, 85, 28);
+            Herramientas2.agregar(this, new Label(), "Impresora de tickets", 12, 15, 120, 20);
+            textBoxImpresora = Herramientas2.agregar(this, new TextBox(), "", 135, 12, 260, 20);
+            Herramientas2.agregar(this, new Label(), "Ancho", 12, 45, 120, 20);
+            radioButton32 = Herramientas2.agregar(this, new RadioButton(), "32 columnas", 135, 42, 110, 22);
+            radioButton40 = Herramientas2.agregar(this, new RadioButton(), "40 columnas", 250, 42, 110, 22);
+            Herramientas2.agregar(this, new Button(), "Página de prueba", 12, 78, 130, 28).Click += (s, e) => imprimirPrueba();
+            Herramientas2.agregar(this, new Button(), "Guardar", 215, 78, 85, 28).Click += (s, e) => { if (guardar()) this.DialogResult = DialogResult.OK; };
+            Button cancelar = Herramientas2.agregar(this, new Button(), "Cancelar", 310, 78, 85, 28);
             cancelar.DialogResult = DialogResult.Cancel;
-            labelMensaje = agregar(new Label(), "", 12, 112, 385, 34);
+            labelMensaje = Herramientas2.agregar(this, new Label(), "", 12, 112, 385, 34);
             labelMensaje.ForeColor = Color.Red;
             this.CancelButton = cancelar;
             this.ClientSize = new Size(410, 150);

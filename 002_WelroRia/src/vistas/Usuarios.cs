@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using FuncGen;
 using MySql.Data.MySqlClient;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia.vistas
 {
@@ -150,53 +151,44 @@ namespace WelroRia.vistas
                 borrar();
         }
 
-        private T agregar<T>(T c, string texto, int x, int y, int ancho, int alto) where T : Control
-        {
-            c.Text = texto;
-            c.Location = new Point(x, y);
-            c.Size = new Size(ancho, alto);
-            this.Controls.Add(c);
-            return c;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            dataGridViewUsuarios = agregar(new DataGridView(), "", 12, 12, 470, 500);
+            dataGridViewUsuarios = Herramientas2.agregar(this, new DataGridView(), "", 12, 12, 470, 500);
             dataGridViewUsuarios.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             dataGridViewUsuarios.ReadOnly = true;
             dataGridViewUsuarios.AllowUserToAddRows = false;
             dataGridViewUsuarios.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             dataGridViewUsuarios.CellClick += dataGridViewUsuarios_CellClick;
-            agregar(new Label(), "Usuario", 500, 15, 90, 20);
-            textBoxUsuario = agregar(new TextBox(), "", 600, 12, 200, 20);
-            agregar(new Label(), "Nombre", 500, 45, 90, 20);
-            textBoxNombre = agregar(new TextBox(), "", 600, 42, 250, 20);
-            agregar(new Label(), "Impresora", 500, 75, 90, 20);
-            textBoxImpresora = agregar(new TextBox(), "", 600, 72, 250, 20);
-            agregar(new Label(), "Estatus", 500, 105, 90, 20);
-            comboBoxEstatus = agregar(new ComboBox(), "", 600, 102, 120, 21);
+            Herramientas2.agregar(this, new Label(), "Usuario", 500, 15, 90, 20);
+            textBoxUsuario = Herramientas2.agregar(this, new TextBox(), "", 600, 12, 200, 20);
+            Herramientas2.agregar(this, new Label(), "Nombre", 500, 45, 90, 20);
+            textBoxNombre = Herramientas2.agregar(this, new TextBox(), "", 600, 42, 250, 20);
+            Herramientas2.agregar(this, new Label(), "Impresora", 500, 75, 90, 20);
+            textBoxImpresora = Herramientas2.agregar(this, new TextBox(), "", 600, 72, 250, 20);
+            Herramientas2.agregar(this, new Label(), "Estatus", 500, 105, 90, 20);
+            comboBoxEstatus = Herramientas2.agregar(this, new ComboBox(), "", 600, 102, 120, 21);
             comboBoxEstatus.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBoxEstatus.Items.AddRange(new object[] { "ACTIVO", "BLOQUEADO" });
-            agregar(new Button(), "Nuevo", 600, 132, 80, 28).Click += (s, e) => nuevo();
-            agregar(new Button(), "Guardar", 685, 132, 80, 28).Click += (s, e) => guardarUsuario();
-            agregar(new Button(), "Borrar", 770, 132, 80, 28).Click += buttonBorrar_Click;
-            agregar(new Label(), "Contraseña", 500, 173, 90, 20);
-            textBoxPass = agregar(new TextBox(), "", 600, 170, 165, 20);
+            Herramientas2.agregar(this, new Button(), "Nuevo", 600, 132, 80, 28).Click += (s, e) => nuevo();
+            Herramientas2.agregar(this, new Button(), "Guardar", 685, 132, 80, 28).Click += (s, e) => guardarUsuario();
+            Herramientas2.agregar(this, new Button(), "Borrar", 770, 132, 80, 28).Click += buttonBorrar_Click;
+            Herramientas2.agregar(this, new Label(), "Contraseña", 500, 173, 90, 20);
+            textBoxPass = Herramientas2.agregar(this, new TextBox(), "", 600, 170, 165, 20);
             textBoxPass.UseSystemPasswordChar = true;
-            agregar(new Button(), "Cambiar", 770, 166, 80, 28).Click += (s, e) => cambiarContrasena();
-            agregar(new Label(), "Permisos", 500, 205, 90, 20);
-            treeViewPermisos = agregar(new TreeView(), "", 500, 225, 350, 250);
+            Herramientas2.agregar(this, new Button(), "Cambiar", 770, 166, 80, 28).Click += (s, e) => cambiarContrasena();
+            Herramientas2.agregar(this, new Label(), "Permisos", 500, 205, 90, 20);
+            treeViewPermisos = Herramientas2.agregar(this, new TreeView(), "", 500, 225, 350, 250);
             treeViewPermisos.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             treeViewPermisos.CheckBoxes = true;
             treeViewPermisos.AfterCheck += treeViewPermisos_AfterCheck;
-            Button guardarPermisosBoton = agregar(new Button(), "Guardar permisos", 500, 484, 140, 28);
+            Button guardarPermisosBoton = Herramientas2.agregar(this, new Button(), "Guardar permisos", 500, 484, 140, 28);
             guardarPermisosBoton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             guardarPermisosBoton.Click += (s, e) => guardarPermisos();
-            Button cerrar = agregar(new Button(), "Cerrar", 770, 484, 80, 28);
+            Button cerrar = Herramientas2.agregar(this, new Button(), "Cerrar", 770, 484, 80, 28);
             cerrar.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             cerrar.Click += (s, e) => Close();
-            labelMensaje = agregar(new Label(), "", 12, 520, 840, 20);
+            labelMensaje = Herramientas2.agregar(this, new Label(), "", 12, 520, 840, 20);
             labelMensaje.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             labelMensaje.ForeColor = Color.Red;
             this.ClientSize = new Size(870, 550);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FuncGen;
 using WelroRia.modelos;
+using WelroRia.lib;
 
 namespace WelroRia.vistas.activacion
 {
@@ -105,11 +106,7 @@ namespace WelroRia.vistas.activacion
 
         private TextBox caja(string texto, int y)
         {
-            Label l = new Label { Text = texto, Location = new Point(15, y + 3), AutoSize = true };
-            TextBox t = new TextBox { Location = new Point(130, y), Size = new Size(250, 20) };
-            this.Controls.Add(l);
-            this.Controls.Add(t);
-            return t;
+            return Herramientas2.cajaConEtiqueta(this, texto, 15, 130, y, 250);
         }
 
         private void InitializeComponent()

@@ -9,9 +9,9 @@ PUERTO=${WELRORIA_DB_PORT:-3306}
 export WELRORIA_DB_PORT=$PUERTO MONO_IOMAP=all
 
 instalar() {
-    if ! command -v mono >/dev/null || ! command -v mysqld >/dev/null || ! command -v xvfb-run >/dev/null; then
+    if ! command -v mono >/dev/null || ! command -v mysqld >/dev/null || ! command -v xvfb-run >/dev/null || [ ! -d /usr/share/fonts/truetype/dseg ]; then
         apt-get update -q
-        DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-devel xvfb xauth x11-utils mariadb-server mariadb-client >/dev/null
+        DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-devel xvfb xauth x11-utils mariadb-server mariadb-client fonts-dseg >/dev/null
     fi
 }
 

@@ -194,5 +194,63 @@ namespace Tests
             }
             Assert.Equal("3.5", grid.Rows[0].Cells[0].Value);
         }
+
+        static object llamar(object o, Type tipo, string metodo, params object[] args)
+        {
+            return tipo.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+        }
+
+        [Fact]
+        public void ProductoPorPiezaCargadoCambiaPrecioYSeGuardaConF12()
+        {
+            Entorno.comoAdmin();
+            Entorno.mysql("INSERT INTO productos (productoid,descripcion,se_vende_por,precio,costo,stock,existencia,departamento) VALUES ('P1','LECHE',0,20,15,5,8,'OTRO');"
+                + "INSERT INTO productos_impuestos (productoid,fk_impuesto) VALUES ('P1',1); INSERT INTO precio_mayoreo (productoid,mas_de,precio) VALUES ('P1',12,18);");
+            int avisos = 0;
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList()) { avisos++; m.Close(); } };
+            t.Start();
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P1";
+                llamar(p, typeof(Productos), "consultar_codigo");
+                Assert.Equal("5.000", Entorno.campo<TextBox>(p, "textBox_stock").Text);
+                Entorno.campo<TextBox>(p, "textBox_precio").Text = "22";
+                llamar(p, typeof(Productos), "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
+            }
+            t.Stop();
+            Assert.Equal(0, avisos);
+            Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
+        }
+
+        [Fact]
+        public void TabEnMayoreoNoVuelveAConsultarElCodigo()
+        {
+            Entorno.comoAdmin();
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                TextBox codigo = Entorno.campo<TextBox>(p, "textBox_codigo");
+                DataGridView impuestos = Entorno.campo<DataGridView>(p, "dataGridView_Impuesto"), mayoreo = Entorno.campo<DataGridView>(p, "dataGridView_mayoreo");
+                codigo.Focus();
+                codigo.Text = "N1";
+                impuestos.Focus();
+                Application.DoEvents();
+                Assert.Equal("30.00", Entorno.campo<TextBox>(p, "textBoxGanancia").Text);
+                impuestos.Rows[0].Cells[1].Value = true;
+                Entorno.campo<TextBox>(p, "textBoxGanancia").Text = "25";
+                mayoreo.Focus();
+                mayoreo.CurrentCell = mayoreo.Rows[0].Cells[0];
+                mayoreo.BeginEdit(true);
+                Application.DoEvents();
+                mayoreo.EditingControl.Text = "7";
+                llamar(mayoreo, typeof(DataGridView), "ProcessTabKey", Keys.Tab);
+                Application.DoEvents();
+                Assert.Equal("7", mayoreo.Rows[0].Cells[0].Value);
+                Assert.Equal(true, impuestos.Rows[0].Cells[1].Value);
+                Assert.Equal("25", Entorno.campo<TextBox>(p, "textBoxGanancia").Text);
+            }
+        }
     }
 }

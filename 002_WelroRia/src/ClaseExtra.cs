@@ -184,8 +184,10 @@ namespace WelroRia
 
         public bool EsNumeroEntero(string texto)
         {
-            long numero;
-            return long.TryParse(texto, out numero);
+            // "5", "0.00" and "5.000" are whole numbers; "5.5" is not.
+            decimal numero;
+            return decimal.TryParse(texto, System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out numero)
+                && numero == decimal.Truncate(numero);
         }
     }
 }

@@ -663,6 +663,7 @@ namespace WelroRia
             dataGridViewCellStyle4.ForeColor = System.Drawing.Color.Black;
             dataGridViewCellStyle4.SelectionForeColor = System.Drawing.Color.Black;
             this.dataGridView_Impuesto.RowsDefaultCellStyle = dataGridViewCellStyle4;
+            this.dataGridView_Impuesto.RowTemplate.Height = 26;
             this.dataGridView_Impuesto.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridView_Impuesto.Size = new System.Drawing.Size(302, 90);
             this.dataGridView_Impuesto.TabIndex = 216;
@@ -769,6 +770,7 @@ namespace WelroRia
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
+            this.ForeColor = System.Drawing.SystemColors.ControlText;
             this.ClientSize = new System.Drawing.Size(994, 559);
             this.Controls.Add(this.label10);
             this.Controls.Add(this.button_agregar_producto);

@@ -647,7 +647,15 @@ namespace WelroRia
                 {
                     dataGridView_mayoreo.Rows[e.RowIndex].ErrorText = "Solo Números";
                     e.Cancel = true;
+                    return;
                 }
+            }
+            // Under Mono, a cell edit ended with Tab or Enter removes the focused editing control, and
+            // the form then focuses its first control, the code box, so leaving it runs consultar_codigo.
+            // The grid takes the focus first.
+            if (dataGridView_mayoreo.EditingControl != null && dataGridView_mayoreo.EditingControl.Focused)
+            {
+                dataGridView_mayoreo.Focus();
             }
         }
 

@@ -38,6 +38,14 @@ namespace WelroRia.lib
             }
             // The resource holds a single family, so index zero is the one to use.
             ff = pfc.Families[0];
+            try { float alto = new Font(ff, 15f).GetHeight(); }
+            catch (ArgumentException)
+            {
+                // libgdiplus (Mono) neither measures nor draws a font loaded from memory; the same
+                // family installed on the system (fonts-dseg) draws. Without it, the caller falls back.
+                ff = new FontFamily(pfc.Families[0].Name);
+                if (ff.Name != pfc.Families[0].Name) throw new ArgumentException("Fuente no instalada: " + pfc.Families[0].Name);
+            }
             font = new Font(ff, 15f, FontStyle.Bold);
 
         }

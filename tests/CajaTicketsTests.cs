@@ -47,6 +47,19 @@ namespace Tests
         }
 
         [Fact]
+        public void BuscarUnNumeroQueNoExisteLoDiceYNoDejaTicketQueCancelar()
+        {
+            TicketsCajaForm t;
+            Caja caja = vender(1, out t);
+            t.mostrar(caja.ultimaVenta.ToString());
+            Entorno.campo<TextBox>(t, "textBoxNoTicket").Text = "99";
+            Assert.Empty(t.buscar().Rows);
+            Assert.Equal("No existe el ticket 99", Entorno.campo<Label>(t, "labelDetalle").Text);
+            Assert.Equal("Elija un ticket", t.cancelar());
+            Assert.Equal("0", Entorno.mysql("SELECT estatus FROM ventas"));
+        }
+
+        [Fact]
         public void CancelarDevuelveLaExistenciaQuedaEnElCorteYNoSeRepite()
         {
             TicketsCajaForm t;

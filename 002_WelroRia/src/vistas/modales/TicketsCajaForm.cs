@@ -41,7 +41,7 @@ namespace WelroRia.vistas.modales
         public DataTable buscar()
         {
             ponerTickets(claseVentas.consultarTicket(textBoxNoTicket.Text.Trim()));
-            if (dtTickets.Rows.Count > 0) mostrar(dtTickets.Rows[0]["ventaid"].ToString());
+            mostrar(dtTickets.Rows.Count > 0 ? dtTickets.Rows[0]["ventaid"].ToString() : textBoxNoTicket.Text.Trim());
             return dtTickets;
         }
 

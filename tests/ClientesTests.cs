@@ -73,6 +73,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TrasGuardarQuedaResaltadoElClienteDeLosCampos()
+        {
+            Entorno.comoAdmin();
+            using (Clientes f = new Clientes())
+            {
+                altaCliente(f, "ANA");
+                int id = altaCliente(f, "BETO");
+                DataGridView g = Entorno.campo<DataGridView>(f, "dataGridViewClientes");
+                Assert.Equal(id, Convert.ToInt32(g.CurrentRow.Cells["clienteid"].Value));
+                Assert.Equal(id, Entorno.campo<int>(f, "clienteid"));
+            }
+        }
+
+        [Fact]
         public void TrasUnaVentaACreditoSeVeElAdeudo()
         {
             Entorno.comoAdmin();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using WelroRia.modelos;
 using WelroRia.vistas.modales;
@@ -47,9 +48,12 @@ namespace WelroRia.vistas.modulos
             tabla.DefaultView.RowFilter = t == "" ? "" : "nombre LIKE '%" + t + "%'";
         }
 
-        /// <summary>Carga en los campos el cliente elegido (0 deja los campos vacios para uno nuevo).</summary>
+        /// <summary>Carga en los campos el cliente elegido y lo resalta en la lista (0 deja los campos vacios para uno nuevo).</summary>
         public void seleccionar(int id)
         {
+            DataGridViewRow fila = dataGridViewClientes.Rows.Cast<DataGridViewRow>().FirstOrDefault(f => Convert.ToInt32(f.Cells["clienteid"].Value) == id);
+            if (fila == null) dataGridViewClientes.ClearSelection();
+            else if (fila != dataGridViewClientes.CurrentRow) dataGridViewClientes.CurrentCell = fila.Cells["nombre"];
             clienteid = 0;
             DataTable dt = id == 0 ? null : modelo.buscar(id.ToString());
             DataRow r = dt != null && dt.Rows.Count > 0 ? dt.Rows[0] : null;

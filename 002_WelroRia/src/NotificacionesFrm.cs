@@ -33,11 +33,7 @@ namespace WelroRia
             foreach (DataRow fila in tabla.Rows)
             {
                 string mensaje = Regex.Replace(fila["mensaje"].ToString(), "<[^>]*>", "");
-                int i = dataGridViewNotificaciones.Rows.Add(Convert.ToInt32(fila["tipo"]) == 1 ? "Sistema" : "Aviso", mensaje, fila["fecha"]);
-                if (Convert.ToInt32(fila["tipo"]) != 1)
-                {
-                    dataGridViewNotificaciones.Rows[i].Cells[0] = new DataGridViewTextBoxCell { Value = "Aviso" };
-                }
+                dataGridViewNotificaciones.Rows.Add(Convert.ToInt32(fila["tipo"]) == 1 ? "Sistema" : "Aviso", mensaje, fila["fecha"]);
             }
             if (tabla.Rows.Count > 0)
             {

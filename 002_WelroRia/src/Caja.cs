@@ -22,6 +22,7 @@ namespace WelroRia
         private ComboBox comboBoxBascula;
         private DataGridView dataGridViewVenta;
         private Label labelTotal;
+        private Button buttonRecargas;
         private ProductosModelo productos = new ProductosModelo();
         private Ventas_Modelo ventas = new Ventas_Modelo();
         private VentasPendientesModelo pendientes = new VentasPendientesModelo();
@@ -381,6 +382,12 @@ namespace WelroRia
             textBoxCodigo.Focus();
         }
 
+        /// <summary>Muestra el boton (F8) Recargas solo si las recargas estan activas.</summary>
+        public void actualizarBotonRecargas()
+        {
+            buttonRecargas.Visible = Principal.RECARGAS_DISPONIBLES;
+        }
+
         private string abrirRecargas()
         {
             if (!Principal.RECARGAS_DISPONIBLES) return "Las recargas y pagos de servicios no están activos";
@@ -460,7 +467,7 @@ namespace WelroRia
             this.comboBoxBascula.Size = new Size(160, 21);
             panelArriba.Dock = DockStyle.Top;
             panelArriba.Height = 46;
-            Button buttonRecargas = new Button { Text = "(F8) Recargas", Location = new Point(610, 10), Size = new Size(110, 26), Visible = Principal.RECARGAS_DISPONIBLES };
+            this.buttonRecargas = new Button { Text = "(F8) Recargas", Location = new Point(610, 10), Size = new Size(110, 26), Visible = Principal.RECARGAS_DISPONIBLES };
             buttonRecargas.Click += (s, e) => { mostrar(abrirRecargas()); textBoxCodigo.Focus(); };
             panelArriba.Controls.AddRange(new Control[] { labelCodigo, this.textBoxCodigo, buttonBuscar, this.comboBoxBascula, buttonRecargas });
             this.dataGridViewVenta.Dock = DockStyle.Fill;

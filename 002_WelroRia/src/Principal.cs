@@ -634,6 +634,7 @@ namespace WelroRia {
                 var recargasFrm = new RecargasParametrosForm();
                 recargasFrm.ShowDialog();
                 recargasFrm.Dispose();
+                if (formcaja != null) formcaja.actualizarBotonRecargas();
             }else { mensajeError(); }
         }
 

@@ -101,6 +101,7 @@ namespace WelroRia
             Ventas_Modelo modelo = new Ventas_Modelo();
             dataGridViewConceptos.DataSource = modelo.listarDesgloceConceptosPorVentas(tickets);
             dataGridViewImpuestos.DataSource = modelo.listarDesgloceImpuestosPorVentas(tickets);
+            labelMensaje.Text = "";
         }
 
         private TextBox caja(string texto, int y, int ancho)

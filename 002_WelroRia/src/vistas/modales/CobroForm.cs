@@ -123,6 +123,7 @@ namespace WelroRia.vistas.modales
             comboBoxCliente = new ComboBox { Location = new Point(90, 130), Size = new Size(305, 21) };
             comboBoxCliente.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
             comboBoxCliente.AutoCompleteSource = AutoCompleteSource.ListItems;
+            comboBoxCliente.SelectedIndexChanged += (s, e) => actualizarCambio();
             checkBoxCredito = new CheckBox { Text = "Venta a crédito", Location = new Point(90, 158), AutoSize = true };
             checkBoxCredito.CheckedChanged += (s, e) =>
             {

@@ -56,6 +56,12 @@ namespace Tests
             return (T)o.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
 
+        /// <summary>Llama un metodo del objeto, publico o no.</summary>
+        public static object llamar(object o, string metodo, params object[] args)
+        {
+            return o.GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
         /// <summary>Escribe en el Login del programa y entra; devuelve si entro.</summary>
         public static bool entrar(string usuario, string pass)
         {

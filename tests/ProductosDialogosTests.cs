@@ -195,11 +195,6 @@ namespace Tests
             Assert.Equal("3.5", grid.Rows[0].Cells[0].Value);
         }
 
-        static object llamar(object o, Type tipo, string metodo, params object[] args)
-        {
-            return tipo.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-        }
-
         [Fact]
         public void ProductoPorPiezaCargadoCambiaPrecioYSeGuardaConF12()
         {
@@ -214,10 +209,10 @@ namespace Tests
             {
                 p.Show();
                 Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P1";
-                llamar(p, typeof(Productos), "consultar_codigo");
+                Entorno.llamar(p, "consultar_codigo");
                 Assert.Equal("5.000", Entorno.campo<TextBox>(p, "textBox_stock").Text);
                 Entorno.campo<TextBox>(p, "textBox_precio").Text = "22";
-                llamar(p, typeof(Productos), "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
+                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
             }
             t.Stop();
             Assert.Equal(0, avisos);
@@ -245,7 +240,7 @@ namespace Tests
                 mayoreo.BeginEdit(true);
                 Application.DoEvents();
                 mayoreo.EditingControl.Text = "7";
-                llamar(mayoreo, typeof(DataGridView), "ProcessTabKey", Keys.Tab);
+                Entorno.llamar(mayoreo, "ProcessTabKey", Keys.Tab);
                 Application.DoEvents();
                 Assert.Equal("7", mayoreo.Rows[0].Cells[0].Value);
                 Assert.Equal(true, impuestos.Rows[0].Cells[1].Value);

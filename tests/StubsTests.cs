@@ -18,16 +18,11 @@ namespace Tests
     [Collection("bd")]
     public class StubsTests
     {
-        static object llamar(object o, string metodo, params object[] args)
-        {
-            return o.GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
-        }
-
         /// <summary>Abre el libro y corre el trabajo del BackgroundWorker como lo arranca el boton Importar.</summary>
         static void importar(ImportarProductos f, string archivo)
         {
             f.abrirArchivo(archivo);
-            llamar(f, "worker_DoWork", new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
+            Entorno.llamar(f, "worker_DoWork", new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
         }
 
         /// <summary>Arranca un sustituto de stubs/ en un puerto libre de 127.0.0.1 y espera a que escuche.</summary>
@@ -68,7 +63,7 @@ namespace Tests
             {
                 p.Show();
                 Entorno.campo<TextBox>(p, "textBox_codigo").Text = "7501";
-                llamar(p, "consultar_codigo");
+                Entorno.llamar(p, "consultar_codigo");
                 Assert.Equal("21.75", Entorno.campo<TextBox>(p, "textBox_precio").Text);
                 Assert.Equal("7.000", Entorno.campo<TextBox>(p, "textBox_existencia").Text);
                 Assert.Equal("LACTEOS", Entorno.campo<ComboBox>(p, "comboBox_departamento").Text);
@@ -131,10 +126,10 @@ namespace Tests
                     Entorno.campo<CheckBox>(b, "checkBox_busqueda").Checked = true;
                     ComboBox division = Entorno.campo<ComboBox>(b, "comboBox_division_producto"), grupo = Entorno.campo<ComboBox>(b, "comboBox_grupo_producto");
                     division.SelectedValue = 50;
-                    llamar(b, "comboBox_division_producto_SelectionChangeCommitted", division, EventArgs.Empty);
+                    Entorno.llamar(b, "comboBox_division_producto_SelectionChangeCommitted", division, EventArgs.Empty);
                     Assert.Equal(2, grupo.Items.Count);
                     grupo.SelectedValue = 5020;
-                    llamar(b, "comboBox_grupo_producto_SelectionChangeCommitted", grupo, EventArgs.Empty);
+                    Entorno.llamar(b, "comboBox_grupo_producto_SelectionChangeCommitted", grupo, EventArgs.Empty);
                     Assert.Equal(2, grid.Rows.Count);
                     Assert.Equal("50202306", grid.Rows[1].Cells["pkProductos"].Value);
                     Assert.Equal("Refrescos", grid.Rows[1].Cells["nombre"].Value);

@@ -219,6 +219,49 @@ namespace Tests
             Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
         }
 
+        static void clicEnImpuesto(DataGridView impuestos, int fila)
+        {
+            System.Drawing.Rectangle r = impuestos.GetCellDisplayRectangle(1, fila, false);
+            MouseEventArgs m = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string evento in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                Entorno.llamar(impuestos, evento, m);
+        }
+
+        [Fact]
+        public void ImpuestoMarcadoJustoAntesDeF11oF12SeGuarda()
+        {
+            Entorno.comoAdmin();
+            Entorno.mysql("INSERT INTO cat_impuestos VALUES (2,'IEPS',8,1)");
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList()) m.Close(); };
+            t.Start();
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                string[] campos = { "textBox_codigo", "P300", "textBox_descripcion", "CLAVO", "textBox_precioCompra", "5" };
+                for (int i = 0; i < campos.Length; i += 2)
+                {
+                    Entorno.campo<TextBox>(p, campos[i]).Focus();
+                    Entorno.campo<TextBox>(p, campos[i]).Text = campos[i + 1];
+                }
+                DataGridView impuestos = Entorno.campo<DataGridView>(p, "dataGridView_Impuesto");
+                impuestos.Focus();
+                clicEnImpuesto(impuestos, 0);
+                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F11));
+            }
+            Assert.Equal("CLAVO\t1", Entorno.mysql("SELECT p.descripcion,i.fk_impuesto FROM productos p JOIN productos_impuestos i ON i.productoid=p.productoid"));
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P300";
+                Entorno.llamar(p, "consultar_codigo");
+                clicEnImpuesto(Entorno.campo<DataGridView>(p, "dataGridView_Impuesto"), 1);
+                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
+            }
+            t.Stop();
+            Assert.Equal("2", Entorno.mysql("SELECT GROUP_CONCAT(fk_impuesto) FROM productos_impuestos"));
+        }
+
         [Fact]
         public void TabEnMayoreoNoVuelveAConsultarElCodigo()
         {

@@ -733,6 +733,9 @@ namespace WelroRia
                 return false;
             }
 
+            // A tax ticked just before saving is still an uncommitted edit; commit it so the check
+            // and the rows written both see it.
+            dataGridView_Impuesto.EndEdit();
             if (this.getImpuestos() == "")
             {
                 MessageBox.Show("SELECCIONE UN IMPUESTO AL PRODUCTO", "MENSAJE");

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using WelroRia;
@@ -60,6 +61,22 @@ namespace Tests
         public static object llamar(object o, string metodo, params object[] args)
         {
             return o.GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        /// <summary>Un timer ya iniciado que cierra cada MessageBox abierto; alCerrar corre por cada uno.</summary>
+        public static Timer cerrarAvisos(Action alCerrar = null)
+        {
+            Timer t = new Timer { Interval = 200 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    alCerrar?.Invoke();
+                    m.Close();
+                }
+            };
+            t.Start();
+            return t;
         }
 
         /// <summary>Escribe en el Login del programa y entra; devuelve si entro.</summary>

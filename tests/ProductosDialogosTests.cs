@@ -202,9 +202,7 @@ namespace Tests
             Entorno.mysql("INSERT INTO productos (productoid,descripcion,se_vende_por,precio,costo,stock,existencia,departamento) VALUES ('P1','LECHE',0,20,15,5,8,'OTRO');"
                 + "INSERT INTO productos_impuestos (productoid,fk_impuesto) VALUES ('P1',1); INSERT INTO precio_mayoreo (productoid,mas_de,precio) VALUES ('P1',12,18);");
             int avisos = 0;
-            Timer t = new Timer { Interval = 200 };
-            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList()) { avisos++; m.Close(); } };
-            t.Start();
+            Timer t = Entorno.cerrarAvisos(() => avisos++);
             using (Productos p = new Productos())
             {
                 p.Show();
@@ -232,9 +230,7 @@ namespace Tests
         {
             Entorno.comoAdmin();
             Entorno.mysql("INSERT INTO cat_impuestos VALUES (2,'IEPS',8,1)");
-            Timer t = new Timer { Interval = 200 };
-            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList()) m.Close(); };
-            t.Start();
+            Timer t = Entorno.cerrarAvisos();
             using (Productos p = new Productos())
             {
                 p.Show();

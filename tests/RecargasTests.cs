@@ -69,16 +69,7 @@ namespace Tests
             Assert.True(Principal.RECARGAS_DISPONIBLES);
 
             int avisos = 0;
-            Timer t = new Timer { Interval = 200 };
-            t.Tick += (s, e) =>
-            {
-                foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    avisos++;
-                    m.Close();
-                }
-            };
-            t.Start();
+            Timer t = Entorno.cerrarAvisos(() => avisos++);
             using (RecargasParametrosForm f = new RecargasParametrosForm())
             {
                 Assert.Equal("pass01", Entorno.campo<TextBox>(f, "textBoxPassword").Text);

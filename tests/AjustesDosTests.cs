@@ -68,7 +68,7 @@ namespace Tests
         public void LeerNotificacionesLasQuitaSoloParaEseUsuario()
         {
             Entorno.comoAdmin();
-            new Usuarios_Modelo().guardar("cajero", "Cajero", "/tmp/t.txt", 0);
+            new Usuarios_Modelo().guardar("cajero", "cajero", "Cajero", "/tmp/t.txt", 0);
             NotificacionesModelo m = new NotificacionesModelo();
             m.insertarFechaActual("Producto bajo en inventario: <b>P1</b> PAN", 1);
             Assert.True(m.getExistenNuevas("admin"));
@@ -79,6 +79,30 @@ namespace Tests
             }
             Assert.False(m.getExistenNuevas("admin"));
             Assert.True(m.getExistenNuevas("cajero"));
+        }
+
+        [Fact]
+        public void AlarmaDeNotificacionesParpadeaElBotonDesdeSuHilo()
+        {
+            Entorno.comoAdmin();
+            using (Principal p = new Principal())
+            {
+                p.Show();
+                Button boton = Entorno.campo<Button>(p, "buttonNotificacion");
+                System.Drawing.Image antes = boton.BackgroundImage;
+                System.Reflection.FieldInfo alarma = typeof(Principal).GetField("alarmaEncendida", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                alarma.SetValue(p, true);
+                Exception error = null;
+                Control.CheckForIllegalCrossThreadCalls = true;
+                System.Threading.Thread hilo = new System.Threading.Thread(() => { try { Entorno.llamar(p, "encenderAlarma"); } catch (Exception ex) { error = ex; } });
+                hilo.Start();
+                for (int i = 0; i < 15; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                alarma.SetValue(p, false);
+                while (hilo.IsAlive) Application.DoEvents();
+                Control.CheckForIllegalCrossThreadCalls = false;
+                Assert.Null(error);
+                Assert.NotSame(antes, boton.BackgroundImage);
+            }
         }
     }
 }

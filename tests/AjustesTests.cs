@@ -20,6 +20,8 @@ namespace Tests
             Entorno.campo<TextBox>(f, "textBoxUsuario").Text = "cajero";
             Entorno.campo<TextBox>(f, "textBoxNombre").Text = "Cajero Uno";
             Entorno.campo<TextBox>(f, "textBoxImpresora").Text = "/tmp/cajero.txt";
+            Assert.False(f.guardarUsuario());
+            Entorno.campo<TextBox>(f, "textBoxPass").Text = "clave";
             Assert.True(f.guardarUsuario());
             return f;
         }
@@ -48,15 +50,16 @@ namespace Tests
         }
 
         [Fact]
-        public void UsuarioNuevoEntraConSuNombreYConLaContrasenaCambiada()
+        public void UsuarioNuevoEntraConSuContrasenaYConLaCambiada()
         {
             using (Usuarios f = altaCajero())
             {
-                Assert.True(Entorno.entrar("cajero", "cajero"));
+                Assert.False(Entorno.entrar("cajero", "cajero"));
+                Assert.True(Entorno.entrar("cajero", "clave"));
                 Assert.Equal("/tmp/cajero.txt", Principal.IMPRESORA_TICKET);
                 Entorno.campo<TextBox>(f, "textBoxPass").Text = "secreta";
                 Assert.True(f.cambiarContrasena());
-                Assert.False(Entorno.entrar("cajero", "cajero"));
+                Assert.False(Entorno.entrar("cajero", "clave"));
                 Assert.True(Entorno.entrar("cajero", "secreta"));
             }
         }
@@ -68,7 +71,7 @@ namespace Tests
             {
                 Entorno.campo<ComboBox>(f, "comboBoxEstatus").SelectedIndex = 1;
                 Assert.True(f.guardarUsuario());
-                Assert.False(Entorno.entrar("cajero", "cajero"));
+                Assert.False(Entorno.entrar("cajero", "clave"));
             }
         }
 
@@ -80,7 +83,7 @@ namespace Tests
                 marcar(f, 28, true);
                 marcar(f, 22, true);
                 Assert.True(f.guardarPermisos());
-                Assert.True(Entorno.entrar("cajero", "cajero"));
+                Assert.True(Entorno.entrar("cajero", "clave"));
                 Assert.True(ajustesDisponible());
                 marcar(f, 28, false);
                 Assert.True(f.guardarPermisos());

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using WelroRia;
 using WelroRia.vistas.modales;
@@ -169,6 +170,27 @@ namespace Tests
             Assert.Equal(23.20, caja.total());
             Assert.Null(caja.cobrar(pago(caja, "textBoxEfectivo", "23.20")));
             Assert.Equal("1", Entorno.mysql("SELECT COUNT(*) FROM notificaciones WHERE tipo=1 AND mensaje LIKE '%B2%GALLETAS%Existencia: 3%'"));
+            Assert.Empty(new WelroRia.modelos.ProductosModelo().bajosEnInventario(new System.Collections.Generic.List<string> { Principal.CODIGO_RECARGAS }).Rows);
+        }
+
+        [Fact]
+        public void BusquedaDeProductosTomaLosComodinesComoTexto()
+        {
+            abrir();
+            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,existencia) VALUES ('J1','JUGO 100% NATURAL',25,10),('J2','AGUA 1000 ML',9,10)");
+            using (CajaProductos f = new CajaProductos(1))
+            {
+                f.Show();
+                TextBox texto = Entorno.campo<TextBox>(f, "TextBox_codigo");
+                DataGridView grid = Entorno.campo<DataGridView>(f, "dataGridView_productos");
+                texto.Text = "100% NAT";
+                Assert.Equal("J1", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Codigo"].Value);
+                Entorno.campo<CheckBox>(f, "checkBox_busqueda").Checked = true;
+                texto.Text = "100%";
+                Assert.Equal("J1", grid.Rows.Cast<DataGridViewRow>().Single().Cells["Codigo"].Value);
+                Entorno.llamar(f, "TextBox_codigo_KeyDown", texto, new KeyEventArgs(Keys.Return));
+                Assert.Equal("J1", f.Codigo);
+            }
         }
 
         /// <summary>Celda de la cantidad de una linea, donde escribe el teclado en pantalla.</summary>

@@ -77,6 +77,27 @@ namespace Tests
             Assert.Equal("10.000", Entorno.mysql("SELECT existencia FROM productos WHERE productoid='A1'"));
         }
 
+        /// <summary>Corre la accion como en una maquina cuya cultura escribe los decimales con coma.</summary>
+        static string conComaDecimal(Func<string> accion)
+        {
+            System.Globalization.CultureInfo antes = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
+            try { return accion(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = antes; }
+        }
+
+        [Fact]
+        public void DevolverUnCuartoDeKiloConComaDecimalDevuelveEsaCantidad()
+        {
+            Caja caja = CajaTests.abrir();
+            Assert.Null(caja.agregarPesado("Q1", 0.75, 0, 0));
+            Assert.Null(caja.cobrar(CajaTests.pago(caja, "textBoxEfectivo", "75")));
+            TicketsCajaForm t = new TicketsCajaForm();
+            t.mostrar(caja.ultimaVenta.ToString());
+            Assert.Null(conComaDecimal(() => t.devolver(0, 0.25)));
+            Assert.Equal("0.500\t0.250", Entorno.mysql("SELECT vp.cantidad,vd.cantidad FROM ventas_productos vp JOIN ventas_devoluciones vd USING(ventaid)"));
+        }
+
         [Fact]
         public void DevolverUnoDeTresBajaLineaYTotalYRegresaExistencia()
         {
@@ -103,12 +124,12 @@ namespace Tests
             Entorno.campo<ComboBox>(cobro, "comboBoxCliente").SelectedIndex = 0;
             Assert.Null(caja.cobrar(cobro));
             string v = caja.ultimaVenta.ToString();
-            Entorno.mysql("INSERT INTO abonos (total,fecha,corteid) SELECT 15,NOW(),corteid FROM cortes WHERE usuario='admin' AND estado=0;"
-                + "INSERT INTO abonos_ventas VALUES (LAST_INSERT_ID()," + v + ",15);");
+            Entorno.mysql("INSERT INTO abonos (total,fecha,corteid) SELECT 15.50,NOW(),corteid FROM cortes WHERE usuario='admin' AND estado=0;"
+                + "INSERT INTO abonos_ventas VALUES (LAST_INSERT_ID()," + v + ",15.50);");
             TicketsCajaForm t = new TicketsCajaForm();
             t.mostrar(v);
-            Assert.Null(t.cancelar());
-            Assert.Equal("15.00\t" + v + "\tadmin", Entorno.mysql("SELECT total,ventaid,usuario FROM abonos_devoluciones"));
+            Assert.Null(conComaDecimal(() => t.cancelar()));
+            Assert.Equal("15.50\t" + v + "\tadmin", Entorno.mysql("SELECT total,ventaid,usuario FROM abonos_devoluciones"));
             Assert.Equal("0.00\t0.00\t1", Entorno.mysql("SELECT a.total,av.total,(SELECT estatus FROM ventas WHERE ventaid=" + v + ") "
                 + "FROM abonos a JOIN abonos_ventas av USING(abonoid)"));
         }

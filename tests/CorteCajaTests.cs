@@ -142,7 +142,7 @@ namespace Tests
         public void CerrarCorteLoCierraYLaSiguienteVentaAbreOtro()
         {
             Entorno.comoAdmin();
-            new Usuarios_Modelo().guardar("cajero", "Cajero", "/tmp/t.txt", 0);
+            new Usuarios_Modelo().guardar("cajero", "cajero", "Cajero", "/tmp/t.txt", 0);
             Ventas_Modelo ventas = new Ventas_Modelo();
             Assert.True(ventas.crearCorte("cajero"));
             CorteCaja corte = new CorteCaja();

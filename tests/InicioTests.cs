@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FuncGen;
@@ -36,6 +38,30 @@ namespace Tests
         }
 
         [Fact]
+        public void ServidorTcpDaLaFechaDeEntradaAunqueUnClienteSeCaiga()
+        {
+            Principal.FECHA_LOGUEO = new System.DateTime(2026, 3, 5);
+            TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            new System.Threading.Thread(() => new ServidorTcpModelo(puerto)) { IsBackground = true }.Start();
+            try
+            {
+                for (int i = 0; i < 50 && (ServidorTcpModelo._server == null || !ServidorTcpModelo._server.Server.IsBound); i++) System.Threading.Thread.Sleep(100);
+                TcpClient caido = new TcpClient("127.0.0.1", puerto);
+                caido.LingerState = new LingerOption(true, 0);
+                caido.Close();
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal("2026-3-5", new ClienteTcpModelo("127.0.0.1", puerto).textoRecibido);
+            }
+            finally
+            {
+                ServidorTcpModelo._server.Stop();
+            }
+        }
+
+        [Fact]
         public void PrincipalMuestraAjustesSegunPermiso()
         {
             Entorno.comoAdmin();
@@ -44,7 +70,7 @@ namespace Tests
                 p.Show();
                 Assert.True(Entorno.campo<ToolStripMenuItem>(p, "cONFIGURACIONESToolStripMenuItem").Available);
             }
-            new Usuarios_Modelo().guardar("cajero", "Cajero", "/tmp/t.txt", 0);
+            new Usuarios_Modelo().guardar("cajero", "cajero", "Cajero", "/tmp/t.txt", 0);
             Assert.True(Entorno.entrar("cajero", "cajero"));
             using (Principal p = new Principal())
             {

@@ -124,11 +124,15 @@ namespace Tests
         public void MonitorDevuelveElPesoDeLaBasculaMenosLaTara()
         {
             Principal.PESAJE_AVANZADO = 1;
+            // The reading thread runs with a comma-decimal culture and may not touch the box itself.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("es-ES");
+            Control.CheckForIllegalCrossThreadCalls = true;
             int puerto;
             using (UdpClient libre = new UdpClient(0)) puerto = ((IPEndPoint)libre.Client.LocalEndPoint).Port;
             MonitorPesajeForm monitor = new MonitorPesajeForm(puerto);
             try
             {
+                monitor.Show();
                 Entorno.campo<TextBox>(monitor, "textBoxTara").Text = "0.1";
                 Entorno.campo<TextBox>(monitor, "textBoxPiezas").Text = "2";
                 TextBox peso = Entorno.campo<TextBox>(monitor, "textBoxPeso");
@@ -140,6 +144,7 @@ namespace Tests
                     {
                         bascula.Send(dato, dato.Length, "127.0.0.1", puerto);
                         Thread.Sleep(100);
+                        Application.DoEvents();
                     }
                 }
                 Assert.True(monitor.aceptar());
@@ -149,6 +154,8 @@ namespace Tests
             }
             finally
             {
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+                Control.CheckForIllegalCrossThreadCalls = false;
                 Principal.PESAJE_AVANZADO = 0;
                 monitor.udpServer.Close();
                 monitor.Dispose();

@@ -217,6 +217,28 @@ namespace Tests
             Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
         }
 
+        [Fact]
+        public void ModificacionDetenidaDejaLaImagenEnPantalla()
+        {
+            Entorno.comoAdmin();
+            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,costo,existencia,departamento) VALUES ('P1','LECHE',20,15,8,'OTRO')");
+            int avisos = 0;
+            Timer t = Entorno.cerrarAvisos(() => avisos++);
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P1";
+                Entorno.llamar(p, "consultar_codigo");
+                PictureBox imagen = Entorno.campo<PictureBox>(p, "pictureBox1");
+                imagen.Image = new System.Drawing.Bitmap(40, 30);
+                Entorno.campo<RadioButton>(p, "radioButton_no_inventario").Checked = true;
+                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
+                Assert.Equal(1, avisos);
+                Assert.Equal(40, imagen.Image.Width);
+            }
+            t.Stop();
+        }
+
         static void clicEnImpuesto(DataGridView impuestos, int fila)
         {
             System.Drawing.Rectangle r = impuestos.GetCellDisplayRectangle(1, fila, false);

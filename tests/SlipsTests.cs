@@ -60,6 +60,10 @@ namespace Tests
             string hoy = Entorno.mysql("SELECT CURDATE()");
             DataTable t = new Ventas_Modelo().TarjetaAlmacen("P1", hoy, hoy, "Todos", "Venta");
             Assert.Equal(4, Convert.ToDouble(t.Rows[0]["cantidad"]));
+            string c = venta("P1", 1, 116);
+            Entorno.mysql("INSERT INTO ventas_productos (ventaid,productoid,cantidad,precio) VALUES (" + c + ",'P1',1,116)");
+            Assert.Equal(1, new ClaseVentas().eliminarVenta(c, "admin"));
+            Assert.Equal(2, new Ventas_Modelo().TarjetaAlmacen("P1", hoy, hoy, "Todos", "Venta Cancelada").Rows.Count);
         }
 
         [Fact]

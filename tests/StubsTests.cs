@@ -110,6 +110,32 @@ namespace Tests
         }
 
         [Fact]
+        public void TextoEnUnaColumnaNumericaDetieneLaImportacionYLoDice()
+        {
+            Entorno.comoAdmin();
+            string archivo = Path.GetTempFileName() + ".xlsx";
+            SLDocument sl = new SLDocument();
+            string[][] filas = {
+                new[] { "codigo_barras", "descripcion", "se_vende_por", "costo", "precio", "utiliza_inventario", "stock", "departamento", "existencia" },
+                new[] { "A1", "ARROZ", "0", "DIEZ", "13", "1", "1", "ABARROTES", "5" } };
+            for (int i = 0; i < filas.Length; i++)
+                for (int j = 0; j < filas[i].Length; j++) sl.SetCellValue((char)('A' + j) + (i + 1).ToString(), filas[i][j]);
+            sl.SaveAs(archivo);
+            int avisos = 0;
+            System.Windows.Forms.Timer t = Entorno.cerrarAvisos(() => avisos++);
+            using (ImportarProductos f = new ImportarProductos())
+            {
+                Exception error = Assert.Throws<TargetInvocationException>(() => importar(f, archivo)).InnerException;
+                // El BackgroundWorker entrega asi el error de worker_DoWork.
+                Entorno.llamar(f, "worker_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(null, error, false));
+                Assert.Equal("Error", Entorno.campo<Label>(f, "label1").Text);
+            }
+            t.Stop();
+            Assert.Equal(1, avisos);
+            Assert.Equal("0", Entorno.mysql("SELECT COUNT(*) FROM productos WHERE productoid='A1'"));
+        }
+
+        [Fact]
         public void BuscarProductosListaLosTiposDelPortalYFiltraPorDivisionYGrupo()
         {
             Entorno.comoAdmin();
@@ -133,6 +159,11 @@ namespace Tests
                     Assert.Equal(2, grid.Rows.Count);
                     Assert.Equal("50202306", grid.Rows[1].Cells["pkProductos"].Value);
                     Assert.Equal("Refrescos", grid.Rows[1].Cells["nombre"].Value);
+                    TextBox texto = Entorno.campo<TextBox>(b, "TextBox_codigo");
+                    texto.Text = "50";
+                    Assert.Equal(2, grid.Rows.Count);
+                    texto.Text = "5%0";
+                    Assert.Equal(0, grid.Rows.Count);
                 }
             }
             finally

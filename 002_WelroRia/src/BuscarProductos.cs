@@ -121,8 +121,10 @@ namespace WelroRia
             {
                 // Rebuilds the filter on every keystroke: a row stays if its code or its name
                 // contains the typed text. Quotes are doubled so the text stays inside the filter
-                // literal, e.g. O'B becomes '%O''B%'. The box forces upper case.
-                dtCatProd.DefaultView.RowFilter = "Convert (pkProductos, 'System.String') LIKE '%" + TextBox_codigo.Text.Replace("'", "''") + "%' or nombre LIKE '%" + TextBox_codigo.Text.Replace("'", "''") + "%'";
+                // literal, e.g. O'B becomes '%O''B%', and *, %, [ and ] go in brackets to be taken
+                // literally. The box forces upper case.
+                string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+                dtCatProd.DefaultView.RowFilter = "Convert (pkProductos, 'System.String') LIKE '%" + texto + "%' or nombre LIKE '%" + texto + "%'";
                 dataGridView_productos.DataSource = dtCatProd.DefaultView;
             }
         }

@@ -90,8 +90,8 @@ namespace WelroRia
                             condicional = condicional + " AND ";
                         }
                         // Single quotes are doubled because the filter expression wraps its string
-                        // literals in single quotes.
-                        condicional = condicional + "descripcion LIKE '%" + codigoStr.Replace("'", "''") + "%'";
+                        // literals in single quotes; *, %, [ and ] go in brackets to be taken literally.
+                        condicional = condicional + "descripcion LIKE '%" + System.Text.RegularExpressions.Regex.Replace(codigoStr.Replace("'", "''"), @"[\[\]\*%]", "[$0]") + "%'";
                     }
                     if (comboBox_departamento.SelectedValue.ToString() != "TODOS")
                     {
@@ -103,7 +103,8 @@ namespace WelroRia
                 {
                     // Plain mode matches the typed text anywhere in the code or the description
                     // and ignores the department.
-                    dt.DefaultView.RowFilter = "Codigo LIKE '%" + TextBox_codigo.Text.Replace("'", "''") + "%' or descripcion LIKE '%" + TextBox_codigo.Text.Replace("'", "''") + "%'";
+                    string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+                    dt.DefaultView.RowFilter = "Codigo LIKE '%" + texto + "%' or descripcion LIKE '%" + texto + "%'";
                 }
                 dataGridView_productos.DataSource = dt.DefaultView;
             }

@@ -84,12 +84,12 @@ namespace WelroRia
             listaDatos.Add(new String[] { "@noVenta", noVenta });
             listaDatos.Add(new String[] { "@usuario", usuario });
             listaDatos.Add(new String[] { "@productoid", productoid });
-            // double.ToString() follows the current culture, so with a comma decimal separator
-            // 12.5 is sent as "12,5"; any change to formatting here alters what the database
-            // function receives.
-            listaDatos.Add(new String[] { "@precio", precio.ToString() });
-            listaDatos.Add(new String[] { "@cantidadExistente", cantidadExistente.ToString() });
-            listaDatos.Add(new String[] { "@cantidadDevolver", cantidadDevolver.ToString() });
+            // Numbers go with a decimal point whatever the machine's culture, so 12.5 is sent as
+            // "12.5" and not "12,5", which the database would read as 12.
+            System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.InvariantCulture;
+            listaDatos.Add(new String[] { "@precio", precio.ToString(ci) });
+            listaDatos.Add(new String[] { "@cantidadExistente", cantidadExistente.ToString(ci) });
+            listaDatos.Add(new String[] { "@cantidadDevolver", cantidadDevolver.ToString(ci) });
 
             // The SQL names @noventa while the list registers @noVenta; MySQL Connector/NET
             // matches parameter names case-insensitively, so both refer to the same value.

@@ -155,9 +155,9 @@ namespace WelroRia {
         {
             while (alarmaEncendida)
             {
-                buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70;
+                buttonNotificacion.BeginInvoke((MethodInvoker)(() => buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70));
                 Thread.Sleep(500);
-                buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70gris;
+                buttonNotificacion.BeginInvoke((MethodInvoker)(() => buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70gris));
                 Thread.Sleep(500);
             }
         }

@@ -39,10 +39,13 @@ namespace WelroRia.lib
           // The first packet is thrown away; it only marks the scale as live and switches the box
           // to read-only display.
           Byte[] box_data = listener.Receive(ref iep);
-          // This touches the TextBox from the worker thread, not from the UI thread.
-          textBoxPeso.ReadOnly = true;
-          textBoxPeso.BackColor = System.Drawing.Color.Black;
-          textBoxPeso.ForeColor = System.Drawing.Color.Yellow;
+          // The TextBox is changed on the UI thread, which owns it.
+          textBoxPeso.BeginInvoke((MethodInvoker)delegate
+          {
+            textBoxPeso.ReadOnly = true;
+            textBoxPeso.BackColor = System.Drawing.Color.Black;
+            textBoxPeso.ForeColor = System.Drawing.Color.Yellow;
+          });
           while (!next)
           {
             box_data = listener.Receive(ref iep);
@@ -87,12 +90,12 @@ namespace WelroRia.lib
       {
         // Tare is only subtracted when it is positive, and the result is shown with three
         // decimals.
-        double pesoBruto = Convert.ToDouble(strPeso);
-        textBoxPeso.Text = (pesoBruto - pesoTara).ToString("0.000", CultureInfo.InvariantCulture);
+        double pesoBruto = Convert.ToDouble(strPeso, CultureInfo.InvariantCulture);
+        textBoxPeso.BeginInvoke((MethodInvoker)(() => textBoxPeso.Text = (pesoBruto - pesoTara).ToString("0.000", CultureInfo.InvariantCulture)));
       }
       else
       {
-        textBoxPeso.Text = strPeso;
+        textBoxPeso.BeginInvoke((MethodInvoker)(() => textBoxPeso.Text = strPeso));
       }
 
 
@@ -107,6 +110,8 @@ namespace WelroRia.lib
       listener = udpClient;
       this.basculaid = basculaid;
       this.textBoxPeso = textBoxPeso;
+      // The box's handle is made here, on the UI thread, so the reading thread can hand it updates.
+      IntPtr handle = textBoxPeso.Handle;
       hilo = new Thread(new ThreadStart(leerBascula));
       hilo.Start();
     }

@@ -91,15 +91,15 @@ namespace WelroRia.modelos
         }
 
         /// <summary>
-        /// Reverses only the part of a payment applied to one sale. The amount is passed as text in
-        /// the current culture's number format.
+        /// Reverses only the part of a payment applied to one sale. The amount is passed as text
+        /// with a decimal point, whatever the machine's culture.
         /// </summary>
         public int cancelarAbonoDeVenta(int abonoid, int ventaid,double total,String usuario)
         {
             List<String[]> parms = new List<string[]>();
             parms.Add(new String[] { "@abonoid", abonoid.ToString() });
             parms.Add(new String[] { "@ventaid", ventaid.ToString() });
-            parms.Add(new String[] { "@total", total.ToString() });
+            parms.Add(new String[] { "@total", total.ToString(CultureInfo.InvariantCulture) });
             parms.Add(new String[] { "@usuario", usuario });
             int funciona = this.sql.consulta_int2("SELECT devolverAbonoVenta(@abonoid,@ventaid,@total,@usuario)", parms);
             return funciona;

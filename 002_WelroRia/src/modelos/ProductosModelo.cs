@@ -35,6 +35,8 @@ namespace WelroRia.modelos
                 }
             }
 
+            // With no codes left the list is IN (NULL), which matches no product.
+            if (inParameter == "") inParameter = "NULL";
             DataTable rs=sqlEjecutar.consulta2(@"SELECT *
                 FROM productos p
                 WHERE p.productoid in (" + inParameter + ") AND p.stock > 0 AND " +

@@ -46,12 +46,18 @@ namespace WelroRia.modelos
             StreamWriter sWriter = new StreamWriter(client.GetStream(), Encoding.ASCII);
             StreamReader sReader = new StreamReader(client.GetStream(), Encoding.ASCII);
             string sData = null;
-            
+            try
+            {
                 sData = sReader.ReadLine();
                 Console.WriteLine("Client &gt; " + sData);
 
                 sWriter.WriteLine(Principal.FECHA_LOGUEO.Year+"-"+ Principal.FECHA_LOGUEO.Month + "-" + Principal.FECHA_LOGUEO.Day);
                 sWriter.Flush();
+            }
+            catch (IOException)
+            {
+                // A client that drops the connection ends only its own exchange.
+            }
                 client.Close();
         }
     }

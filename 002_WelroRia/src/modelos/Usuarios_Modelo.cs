@@ -48,16 +48,17 @@ namespace WelroRia.modelos
             return sql.alterar2("DELETE FROM usuarios WHERE usuario=@usuario", parametros);
         }
 
-        public int guardar(string usuario, string nombre, string impresoraTicket, int estatus)
+        public int guardar(string usuario, string pass, string nombre, string impresoraTicket, int estatus)
         {
             List<string[]> parametros = new List<string[]>();
             parametros.Add(new string[] { "@usuario", usuario });
+            parametros.Add(new string[] { "@pass", pass });
             parametros.Add(new string[] { "@nombre", nombre });
             parametros.Add(new string[] { "@impresoraTicket", impresoraTicket });
             parametros.Add(new string[] { "@estatus", estatus.ToString() });
             return sql.alterar2(@"
                 INSERT INTO usuarios (usuario,pass,nombre,impresora_ticket,fecha_alta,estatus,ultima_notifi_leida)
-                VALUES (@usuario,MD5(@usuario),@nombre,@impresoraTicket,CURDATE(),@estatus,(SELECT IFNULL(MAX(id),0) FROM notificaciones))
+                VALUES (@usuario,MD5(@pass),@nombre,@impresoraTicket,CURDATE(),@estatus,(SELECT IFNULL(MAX(id),0) FROM notificaciones))
                 ", parametros);
         }
 

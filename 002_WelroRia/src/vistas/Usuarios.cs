@@ -10,7 +10,7 @@ using WelroRia.lib;
 namespace WelroRia.vistas
 {
     /// <summary>
-    /// Usuarios: alta (la primera contraseña es el nombre de usuario), edicion, bloqueo, borrado,
+    /// Usuarios: alta (con la contraseña escrita), edicion, bloqueo, borrado,
     /// cambio de contraseña y permisos por modulo. Los mensajes van a labelMensaje.
     /// </summary>
     public partial class Usuarios : Form
@@ -89,7 +89,8 @@ namespace WelroRia.vistas
             if (usuarioActual == null)
             {
                 if (modelo.consultarDatosUsuario(usuario).Rows.Count > 0) return avisar("El usuario " + usuario + " ya existe", false);
-                if (modelo.guardar(usuario, nombre, impresora, estatus) < 1) return avisar("No se pudo guardar", false);
+                if (textBoxPass.Text == "") return avisar("Escriba la contraseña del usuario nuevo", false);
+                if (modelo.guardar(usuario, textBoxPass.Text, nombre, impresora, estatus) < 1) return avisar("No se pudo guardar", false);
             }
             else
             {

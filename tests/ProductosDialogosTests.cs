@@ -221,7 +221,8 @@ namespace Tests
         public void ModificacionDetenidaDejaLaImagenEnPantalla()
         {
             Entorno.comoAdmin();
-            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,costo,existencia,departamento) VALUES ('P1','LECHE',20,15,8,'OTRO')");
+            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,costo,existencia,departamento) VALUES ('P1','LECHE',20,15,8,'OTRO');"
+                + "INSERT INTO productos_impuestos (productoid,fk_impuesto) VALUES ('P1',1)");
             int avisos = 0;
             Timer t = Entorno.cerrarAvisos(() => avisos++);
             using (Productos p = new Productos())

@@ -108,6 +108,8 @@ namespace WelroRia {
             // in Principal_FormClosing.
             if (NOTIFICACIONES_ACTIVO)
             {
+                // The button's handle is made here, on the UI thread, so the blink thread can hand it its images.
+                IntPtr handle = buttonNotificacion.Handle;
                 Thread threadBuscarNotifi = new Thread(buscarNotificaciones);
                 threadBuscarNotifi.Start();
             }

@@ -108,6 +108,8 @@ namespace WelroRia {
             // in Principal_FormClosing.
             if (NOTIFICACIONES_ACTIVO)
             {
+                // The button's handle is made here, on the UI thread, so the blink thread can hand it its images.
+                IntPtr handle = buttonNotificacion.Handle;
                 Thread threadBuscarNotifi = new Thread(buscarNotificaciones);
                 threadBuscarNotifi.Start();
             }
@@ -155,9 +157,9 @@ namespace WelroRia {
         {
             while (alarmaEncendida)
             {
-                buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70;
+                buttonNotificacion.BeginInvoke((MethodInvoker)(() => buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70));
                 Thread.Sleep(500);
-                buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70gris;
+                buttonNotificacion.BeginInvoke((MethodInvoker)(() => buttonNotificacion.BackgroundImage = WelroRia.Properties.Resources.notificacion70gris));
                 Thread.Sleep(500);
             }
         }

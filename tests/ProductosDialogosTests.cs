@@ -209,35 +209,20 @@ namespace Tests
                 Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P1";
                 Entorno.llamar(p, "consultar_codigo");
                 Assert.Equal("5.000", Entorno.campo<TextBox>(p, "textBox_stock").Text);
-                Entorno.campo<TextBox>(p, "textBox_precio").Text = "22";
-                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
-            }
-            t.Stop();
-            Assert.Equal(0, avisos);
-            Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
-        }
-
-        [Fact]
-        public void ModificacionDetenidaDejaLaImagenEnPantalla()
-        {
-            Entorno.comoAdmin();
-            Entorno.mysql("INSERT INTO productos (productoid,descripcion,precio,costo,existencia,departamento) VALUES ('P1','LECHE',20,15,8,'OTRO');"
-                + "INSERT INTO productos_impuestos (productoid,fk_impuesto) VALUES ('P1',1)");
-            int avisos = 0;
-            Timer t = Entorno.cerrarAvisos(() => avisos++);
-            using (Productos p = new Productos())
-            {
-                p.Show();
-                Entorno.campo<TextBox>(p, "textBox_codigo").Text = "P1";
-                Entorno.llamar(p, "consultar_codigo");
+                // Sin inventario y con existencia no se modifica; la imagen sigue en pantalla.
                 PictureBox imagen = Entorno.campo<PictureBox>(p, "pictureBox1");
                 imagen.Image = new System.Drawing.Bitmap(40, 30);
                 Entorno.campo<RadioButton>(p, "radioButton_no_inventario").Checked = true;
                 Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
                 Assert.Equal(1, avisos);
                 Assert.Equal(40, imagen.Image.Width);
+                Entorno.campo<RadioButton>(p, "radioButton_si_inventario").Checked = true;
+                Entorno.campo<TextBox>(p, "textBox_precio").Text = "22";
+                Entorno.llamar(p, "Productos_KeyDown", p, new KeyEventArgs(Keys.F12));
             }
             t.Stop();
+            Assert.Equal(1, avisos);
+            Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
         }
 
         static void clicEnImpuesto(DataGridView impuestos, int fila)

@@ -123,7 +123,7 @@ namespace WelroRia
                 // contains the typed text. Quotes are doubled so the text stays inside the filter
                 // literal, e.g. O'B becomes '%O''B%', and *, %, [ and ] go in brackets to be taken
                 // literally. The box forces upper case.
-                string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+                string texto = lib.Herramientas2.textoParaFiltro(TextBox_codigo.Text);
                 dtCatProd.DefaultView.RowFilter = "Convert (pkProductos, 'System.String') LIKE '%" + texto + "%' or nombre LIKE '%" + texto + "%'";
                 dataGridView_productos.DataSource = dtCatProd.DefaultView;
             }

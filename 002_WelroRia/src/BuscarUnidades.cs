@@ -44,7 +44,7 @@ namespace WelroRia
         private void busqueda()
         {
             // Same filter as BuscarProductos: the text anywhere in the code or the name.
-            string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+            string texto = lib.Herramientas2.textoParaFiltro(TextBox_codigo.Text);
             dtUnidades.DefaultView.RowFilter = "pkUnidad LIKE '%" + texto + "%' OR nombre LIKE '%" + texto + "%'";
         }
 

@@ -91,7 +91,7 @@ namespace WelroRia
                         }
                         // Single quotes are doubled because the filter expression wraps its string
                         // literals in single quotes; *, %, [ and ] go in brackets to be taken literally.
-                        condicional = condicional + "descripcion LIKE '%" + System.Text.RegularExpressions.Regex.Replace(codigoStr.Replace("'", "''"), @"[\[\]\*%]", "[$0]") + "%'";
+                        condicional = condicional + "descripcion LIKE '%" + Herramientas2.textoParaFiltro(codigoStr) + "%'";
                     }
                     if (comboBox_departamento.SelectedValue.ToString() != "TODOS")
                     {
@@ -103,7 +103,7 @@ namespace WelroRia
                 {
                     // Plain mode matches the typed text anywhere in the code or the description
                     // and ignores the department.
-                    string texto = System.Text.RegularExpressions.Regex.Replace(TextBox_codigo.Text.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+                    string texto = Herramientas2.textoParaFiltro(TextBox_codigo.Text);
                     dt.DefaultView.RowFilter = "Codigo LIKE '%" + texto + "%' or descripcion LIKE '%" + texto + "%'";
                 }
                 dataGridView_productos.DataSource = dt.DefaultView;

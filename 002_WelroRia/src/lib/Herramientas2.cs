@@ -27,6 +27,15 @@ namespace WelroRia.lib
         }
 
         /// <summary>
+        /// El texto dentro de un LIKE de RowFilter: comillas dobladas y *, %, [ y ] entre corchetes,
+        /// para que se tomen como texto y no como comodines.
+        /// </summary>
+        public static string textoParaFiltro(string texto)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(texto.Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+        }
+
+        /// <summary>
         /// Walks the control tree recursively and clears every TextBox at any depth, but does not
         /// look inside a TextBox's own children.
         /// </summary>

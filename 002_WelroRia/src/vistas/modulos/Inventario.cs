@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using FuncGen;
 using WelroRia.modelos;
@@ -58,7 +57,7 @@ namespace WelroRia.vistas.modulos
 
         private void filtrar()
         {
-            string texto = Regex.Replace(textBoxBuscar.Text.Trim().Replace("'", "''"), @"[\[\]\*%]", "[$0]");
+            string texto = lib.Herramientas2.textoParaFiltro(textBoxBuscar.Text.Trim());
             dtInventario.DefaultView.RowFilter = texto == "" ? "" : "Codigo LIKE '%" + texto + "%' OR descripcion LIKE '%" + texto + "%'";
         }
 

@@ -25,6 +25,15 @@ namespace Tests
             Entorno.llamar(f, "worker_DoWork", new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
         }
 
+        /// <summary>Guarda un libro con las filas dadas desde A1.</summary>
+        static void escribirLibro(string archivo, string[][] filas)
+        {
+            SLDocument sl = new SLDocument();
+            for (int i = 0; i < filas.Length; i++)
+                for (int j = 0; j < filas[i].Length; j++) sl.SetCellValue((char)('A' + j) + (i + 1).ToString(), filas[i][j]);
+            sl.SaveAs(archivo);
+        }
+
         /// <summary>Arranca un sustituto de stubs/ en un puerto libre de 127.0.0.1 y espera a que escuche.</summary>
         public static Process stub(string archivo, out int puerto)
         {
@@ -76,15 +85,11 @@ namespace Tests
             Entorno.comoAdmin();
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), archivo = Path.Combine(dir, "c.xlsx");
             Directory.CreateDirectory(dir);
-            SLDocument sl = new SLDocument();
-            string[][] filas = {
+            escribirLibro(archivo, new[] {
                 new[] { "codigo_barras", "descripcion", "se_vende_por", "costo", "precio", "utiliza_inventario", "stock", "departamento", "existencia" },
                 new[] { "A1", "ARROZ", "0", "10", "13", "1", "1", "ABARROTES", "5" },
                 new[] { "B2", "FRIJOL", "0", "12", "", "1", "1", "ABARROTES", "5" },
-                new[] { "C3", "AZUCAR", "1", "20", "26", "1", "1", "ABARROTES", "9.5" } };
-            for (int i = 0; i < filas.Length; i++)
-                for (int j = 0; j < filas[i].Length; j++) sl.SetCellValue((char)('A' + j) + (i + 1).ToString(), filas[i][j]);
-            sl.SaveAs(archivo);
+                new[] { "C3", "AZUCAR", "1", "20", "26", "1", "1", "ABARROTES", "9.5" } });
 
             // Errores.txt se escribe en el directorio actual y notepad.exe es el sustituto de stubs/bin (en la consola).
             string cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH"), display = Environment.GetEnvironmentVariable("DISPLAY");
@@ -114,13 +119,9 @@ namespace Tests
         {
             Entorno.comoAdmin();
             string archivo = Path.GetTempFileName() + ".xlsx";
-            SLDocument sl = new SLDocument();
-            string[][] filas = {
+            escribirLibro(archivo, new[] {
                 new[] { "codigo_barras", "descripcion", "se_vende_por", "costo", "precio", "utiliza_inventario", "stock", "departamento", "existencia" },
-                new[] { "A1", "ARROZ", "0", "DIEZ", "13", "1", "1", "ABARROTES", "5" } };
-            for (int i = 0; i < filas.Length; i++)
-                for (int j = 0; j < filas[i].Length; j++) sl.SetCellValue((char)('A' + j) + (i + 1).ToString(), filas[i][j]);
-            sl.SaveAs(archivo);
+                new[] { "A1", "ARROZ", "0", "DIEZ", "13", "1", "1", "ABARROTES", "5" } });
             int avisos = 0;
             System.Windows.Forms.Timer t = Entorno.cerrarAvisos(() => avisos++);
             using (ImportarProductos f = new ImportarProductos())

@@ -223,6 +223,20 @@ namespace Tests
             t.Stop();
             Assert.Equal(1, avisos);
             Assert.Equal("22.00\t5.000\t12.000", Entorno.mysql("SELECT p.precio,p.stock,m.mas_de FROM productos p JOIN precio_mayoreo m ON m.productoid=p.productoid"));
+            // Sin el permiso 13 el precio de P1 no se cambia, pero el de un codigo nuevo si.
+            new Usuarios_Modelo().guardar("cajero", "cajero", "Cajero", "/tmp/t.txt", 0);
+            Assert.True(Entorno.entrar("cajero", "cajero"));
+            using (Productos p = new Productos())
+            {
+                p.Show();
+                TextBox codigo = Entorno.campo<TextBox>(p, "textBox_codigo"), precio = Entorno.campo<TextBox>(p, "textBox_precio");
+                codigo.Text = "P1";
+                Entorno.llamar(p, "consultar_codigo");
+                Assert.True(precio.ReadOnly);
+                codigo.Text = "P2";
+                Entorno.llamar(p, "consultar_codigo");
+                Assert.False(precio.ReadOnly || Entorno.campo<DataGridView>(p, "dataGridView_mayoreo").ReadOnly);
+            }
         }
 
         static void clicEnImpuesto(DataGridView impuestos, int fila)

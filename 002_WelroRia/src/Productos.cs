@@ -342,6 +342,8 @@ namespace WelroRia
                         // needs at least one row.
                         bloquear_botones(true);
                         textBox_precio.Enabled = true;
+                        textBox_precio.ReadOnly = false;
+                        dataGridView_mayoreo.ReadOnly = false;
                         DataTable consulta = modeloParametros.listarTodos();
                         textBoxGanancia.Text = consulta.Rows[0]["porcentaje_utilidad"].ToString();
                         listarImpuestos();

@@ -616,7 +616,9 @@ namespace WelroRia
          */
         private void dataGridView_mayoreo_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            // Numeric filtering attaches to the cell's editing control each time editing starts.
+            // Numeric filtering attaches to the cell's editing control each time editing starts; the
+            // grid reuses that control, so the handler is taken off first and runs once per key.
+            e.Control.KeyPress -= new KeyPressEventHandler(comprobar_columna);
             e.Control.KeyPress += new KeyPressEventHandler(comprobar_columna);
         }
         /**
@@ -942,6 +944,7 @@ namespace WelroRia
             if (pictureBox1.Image != null)
             {
                 PictureBox picture = this.pictureBox1;
+                picture.Image.Dispose();
                 picture.Image = null;
             }
         }
@@ -1318,6 +1321,7 @@ namespace WelroRia
             if (pictureBox1.Image != null)
             {
                 PictureBox picture = this.pictureBox1;
+                picture.Image.Dispose();
                 picture.Image = null;
             }
         }
@@ -1331,6 +1335,7 @@ namespace WelroRia
                 if (pictureBox1.Image != null)
                 {
                     PictureBox picture = this.pictureBox1;
+                    picture.Image.Dispose();
                     picture.Image = null;
                 }
 

@@ -27,7 +27,7 @@ namespace WelroRia.lib
                 if (altura > 200)
                 {
                     nuevaAltura = 200;
-                    nuevaAnchura = anchura * 200 / altura;
+                    nuevaAnchura = Math.Max(1, anchura * 200 / altura);
                 }
                 else
                 {
@@ -42,7 +42,7 @@ namespace WelroRia.lib
                 if (anchura > 200)
                 {
                     nuevaAnchura = 200;
-                    nuevaAltura = altura * 200 / anchura;
+                    nuevaAltura = Math.Max(1, altura * 200 / anchura);
                 }
                 else
                 {
@@ -63,10 +63,12 @@ namespace WelroRia.lib
 
 
                 gp.DrawImage(img, 0, 0, bp.Width, bp.Height);
+                gp.Dispose();
                 // Draws the scaled bitmap onto a white background, so transparent pixels end up
                 // white.
-                bp = transparentColor(bp, Color.White);
-                return bp;
+                Bitmap fondoBlanco = transparentColor(bp, Color.White);
+                bp.Dispose();
+                return fondoBlanco;
             }
             return img;
 

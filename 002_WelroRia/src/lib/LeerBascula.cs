@@ -63,8 +63,9 @@ namespace WelroRia.lib
               else
               {
                 string peso = recibidos[1];
-                // A non-numeric id throws here, which ends the reading loop.
-                if (Convert.ToInt32(recibidos[0]) == basculaid)
+                // A packet whose id is not a number is skipped.
+                int id;
+                if (int.TryParse(recibidos[0], out id) && id == basculaid)
                 {
                   imprimirPeso(peso.Replace(" ", ""));
                 }
@@ -90,8 +91,10 @@ namespace WelroRia.lib
       {
         // Tare is only subtracted when it is positive, and the result is shown with three
         // decimals.
-        double pesoBruto = Convert.ToDouble(strPeso, CultureInfo.InvariantCulture);
-        textBoxPeso.BeginInvoke((MethodInvoker)(() => textBoxPeso.Text = (pesoBruto - pesoTara).ToString("0.000", CultureInfo.InvariantCulture)));
+        // A weight that is not a number is skipped, and the box keeps the last one.
+        double pesoBruto;
+        if (double.TryParse(strPeso, NumberStyles.Float, CultureInfo.InvariantCulture, out pesoBruto))
+          textBoxPeso.BeginInvoke((MethodInvoker)(() => textBoxPeso.Text = (pesoBruto - pesoTara).ToString("0.000", CultureInfo.InvariantCulture)));
       }
       else
       {

@@ -18,7 +18,14 @@ namespace WelroRia.modelos
         {
             _client = new TcpClient();
             _client.Connect(ipAddress, portNum);
-            HandleCommunication();
+            try
+            {
+                HandleCommunication();
+            }
+            finally
+            {
+                _client.Close();
+            }
         }
 
         public void HandleCommunication()

@@ -25,6 +25,7 @@ namespace WelroRia.modelos
             }
             catch (Exception)
             {
+                _isRunning = false;
                 _server.Stop();
             }
         }

@@ -21,7 +21,7 @@ base_de_datos() {
         (mysqld --user=root --datadir="$DATOS" --socket="$DATOS/sock" --port="$PUERTO" --bind-address=127.0.0.1 --skip-log-bin >"$DATOS.log" 2>&1 &)
         for i in $(seq 60); do mysqladmin -uroot -h127.0.0.1 -P"$PUERTO" ping >/dev/null 2>&1 && break; sleep 1; done
     fi
-    mysql -uroot -h127.0.0.1 -P"$PUERTO" < 002_WelroRia/db/schema.sql
+    mysql -uroot -h127.0.0.1 -P"$PUERTO" < WelroRia/db/schema.sql
 }
 
 compilar() {
@@ -39,7 +39,7 @@ case "$1" in
         instalar; base_de_datos; compilar
         for s in stubs/*.py; do [ -e "$s" ] && (python3 "$s" >/dev/null 2>&1 &); done
         export PATH="$RAIZ/stubs/bin:$PATH"
-        cd 002_WelroRia/bin/Release/net48
+        cd WelroRia/bin/Release/net48
         if [ -z "$DISPLAY" ]; then xvfb-run -a -s "-screen 0 1366x768x24" mono WelroRia.exe; else mono WelroRia.exe; fi
         ;;
     *)

@@ -42,11 +42,11 @@ namespace Tests
         {
             ProcessStartInfo pi = new ProcessStartInfo("bash", "-c \"mysql -uroot -h127.0.0.1 -P" + Puerto
                 + " -e 'DROP DATABASE IF EXISTS welroria' && mysql -uroot -h127.0.0.1 -P" + Puerto + " < '"
-                + Path.Combine(Raiz, "002_WelroRia/db/schema.sql") + "'\"") { UseShellExecute = false };
+                + Path.Combine(Raiz, "WelroRia/db/schema.sql") + "'\"") { UseShellExecute = false };
             Process p = Process.Start(pi);
             p.WaitForExit();
             if (p.ExitCode != 0) throw new Exception("schema.sql no cargo");
-            string config = File.ReadAllText(Path.Combine(Raiz, "002_WelroRia/config.json"))
+            string config = File.ReadAllText(Path.Combine(Raiz, "WelroRia/config.json"))
                 .Replace("\"direccion\": \"127.0.0.1\"", "\"direccion\": \"" + Servidor + "\"");
             File.WriteAllText(Path.Combine(Application.StartupPath, "config.json"), config);
             Principal.string_conector = Program.conector(Servidor);

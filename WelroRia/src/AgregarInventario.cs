@@ -121,10 +121,10 @@ namespace WelroRia
           // The batch opens and commits a transaction, so the stock increase, the new cost and
           // price, and the movement row are sent together as one unit. Stock is added to the
           // stored amount, not overwritten.
-          string str1 = "begin;";
-          string str2 = str1 + "UPDATE productos SET existencia=existencia+@cantidad,costo=@costo,precio=@precio WHERE productoid=@codigo;";
-          string str3 = str2 + "INSERT INTO compensaciones (tipo_movimientoid,productoid,se_agrego,cantidad,costo,fecha,usuario)" + " VALUES (1,@codigo,1,@cantidad,@costo,now(),@usuario);";
-          string str4 = str3 + "commit;";
+          string consulta = "begin;";
+          consulta += "UPDATE productos SET existencia=existencia+@cantidad,costo=@costo,precio=@precio WHERE productoid=@codigo;";
+          consulta += "INSERT INTO compensaciones (tipo_movimientoid,productoid,se_agrego,cantidad,costo,fecha,usuario)" + " VALUES (1,@codigo,1,@cantidad,@costo,now(),@usuario);";
+          consulta += "commit;";
           List<string[]> lst_parametros = new List<string[]>();
           lst_parametros.Add(new string[2] { "@codigo", this.TextBox_codigo.Text });
           lst_parametros.Add(new string[2] { "@cantidad", this.textBox_cantidadAgregar.Text });
@@ -133,7 +133,7 @@ namespace WelroRia
           lst_parametros.Add(new string[2] { "@usuario", Convert.ToString(Principal.usuario) });
           // The dialog closes with OK only when alterar2 returns a count above zero. Otherwise it
           // stays open with the entered values so the user can retry.
-          if(this.sql.alterar2(str4, lst_parametros) > 0)
+          if(this.sql.alterar2(consulta, lst_parametros) > 0)
           {
             this.DialogResult = DialogResult.OK;
           }
@@ -369,9 +369,9 @@ namespace WelroRia
       this.button_agregar.TextAlign = ContentAlignment.MiddleRight;
       this.button_agregar.UseVisualStyleBackColor = true;
       this.button_agregar.Click += new EventHandler(this.button_agregar_Click);
-      this.panelPesaje.Controls.Add((Control) this.buttonObtenerPeso);
-      this.panelPesaje.Controls.Add((Control) this.comboBox_basculas);
-      this.panelPesaje.Controls.Add((Control) this.label2);
+      this.panelPesaje.Controls.Add(this.buttonObtenerPeso);
+      this.panelPesaje.Controls.Add(this.comboBox_basculas);
+      this.panelPesaje.Controls.Add(this.label2);
       this.panelPesaje.Location = new Point(88, 153);
       this.panelPesaje.Name = "panelPesaje";
       this.panelPesaje.Size = new Size(491, 52);
@@ -406,7 +406,7 @@ namespace WelroRia
       this.label2.TextAlign = ContentAlignment.MiddleCenter;
       this.buttonCerrar.Anchor = AnchorStyles.Top | AnchorStyles.Right;
       this.buttonCerrar.BackColor = Color.White;
-      this.buttonCerrar.BackgroundImage = (Image) Resources.cerrar;
+      this.buttonCerrar.BackgroundImage = Resources.cerrar;
       this.buttonCerrar.BackgroundImageLayout = ImageLayout.Zoom;
       this.buttonCerrar.DialogResult = DialogResult.Cancel;
       this.buttonCerrar.FlatStyle = FlatStyle.Flat;
@@ -423,22 +423,22 @@ namespace WelroRia
       this.BackColor = Color.White;
       this.ClientSize = new Size(591, 310);
       this.ControlBox = false;
-      this.Controls.Add((Control) this.buttonCerrar);
-      this.Controls.Add((Control) this.panelPesaje);
-      this.Controls.Add((Control) this.textBox_precioActual);
-      this.Controls.Add((Control) this.textBox_precioNuevo);
-      this.Controls.Add((Control) this.label7);
-      this.Controls.Add((Control) this.label6);
-      this.Controls.Add((Control) this.textBox_costoActual);
-      this.Controls.Add((Control) this.textBox_costoNuevo);
-      this.Controls.Add((Control) this.label4);
-      this.Controls.Add((Control) this.textBox_cantidadAgregar);
-      this.Controls.Add((Control) this.label3);
-      this.Controls.Add((Control) this.button_agregar);
-      this.Controls.Add((Control) this.label1);
-      this.Controls.Add((Control) this.textBox_descripcion);
-      this.Controls.Add((Control) this.TextBox_codigo);
-      this.Controls.Add((Control) this.label11);
+      this.Controls.Add(this.buttonCerrar);
+      this.Controls.Add(this.panelPesaje);
+      this.Controls.Add(this.textBox_precioActual);
+      this.Controls.Add(this.textBox_precioNuevo);
+      this.Controls.Add(this.label7);
+      this.Controls.Add(this.label6);
+      this.Controls.Add(this.textBox_costoActual);
+      this.Controls.Add(this.textBox_costoNuevo);
+      this.Controls.Add(this.label4);
+      this.Controls.Add(this.textBox_cantidadAgregar);
+      this.Controls.Add(this.label3);
+      this.Controls.Add(this.button_agregar);
+      this.Controls.Add(this.label1);
+      this.Controls.Add(this.textBox_descripcion);
+      this.Controls.Add(this.TextBox_codigo);
+      this.Controls.Add(this.label11);
       this.Icon = (Icon) resources.GetObject("$this.Icon");
       this.KeyPreview = true;
       this.MaximizeBox = false;

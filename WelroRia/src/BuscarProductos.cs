@@ -77,11 +77,11 @@ namespace WelroRia
 
             if (consulta != null)
             {
-                foreach (WelroRia.pojos.DivisionProducto grupo in consulta)
+                foreach (WelroRia.pojos.DivisionProducto division in consulta)
                 {
                     DataRow row = dtDivision.NewRow();
-                    row["idDivision"] = grupo.pkDivision;
-                    row["nombre"] = grupo.nombre;
+                    row["idDivision"] = division.pkDivision;
+                    row["nombre"] = division.nombre;
                     dtDivision.Rows.Add(row);
 
                 }

@@ -81,9 +81,9 @@ namespace WelroRia
                     // "COCA LATA" becomes descripcion LIKE '%COCA%' AND descripcion LIKE '%LATA%'.
                     // A doubled space gives an empty word, which becomes LIKE '%%' and matches
                     // every row.
-                    string[] codigosArray = TextBox_codigo.Text.Split(caracteresLimitantes);
+                    string[] palabras = TextBox_codigo.Text.Split(caracteresLimitantes);
                     String condicional = "";
-                    foreach (string codigoStr in codigosArray)
+                    foreach (string palabra in palabras)
                     {
                         if (condicional != "")
                         {
@@ -91,7 +91,7 @@ namespace WelroRia
                         }
                         // Single quotes are doubled because the filter expression wraps its string
                         // literals in single quotes; *, %, [ and ] go in brackets to be taken literally.
-                        condicional = condicional + "descripcion LIKE '%" + Herramientas2.textoParaFiltro(codigoStr) + "%'";
+                        condicional = condicional + "descripcion LIKE '%" + Herramientas2.textoParaFiltro(palabra) + "%'";
                     }
                     if (comboBox_departamento.SelectedValue.ToString() != "TODOS")
                     {

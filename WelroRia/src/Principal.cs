@@ -395,15 +395,15 @@ namespace WelroRia {
             // pones el foco en el form y se abre, pero si vuelve caja tambien y despues tambien vuelves al form de productos no podrias abrir
             //la forma de productos ya que ya se abrio una vez
 
-            Productos form_aleat = FormProductos;
+            Productos formProductos = FormProductos;
             // This line sets it so our new form has everything inside our primary form.
-            form_aleat.MdiParent = this;
+            formProductos.MdiParent = this;
             // This line hides the min | max | close buttons of our new form at the top.|
-            form_aleat.WindowState = FormWindowState.Maximized;
+            formProductos.WindowState = FormWindowState.Maximized;
             // Show for next test show dialogue makes no diff if you turn of always top then no change made.
-            form_aleat.Show();
+            formProductos.Show();
             // Bring our new form to the front when initialized.
-            form_aleat.BringToFront();
+            formProductos.BringToFront();
                 cambiarColorMenu(pRODUCTOSToolStripMenuItem);
             }else { mensajeError(); }
         }

@@ -26,7 +26,7 @@ namespace WelroRia.lib
     private void leerBascula()
     {
       bool next = false;
-      char[] scout = {
+      char[] separadores = {
          ','
        };
 
@@ -52,7 +52,7 @@ namespace WelroRia.lib
             String mensaje = Encoding.ASCII.GetString(box_data, 0, box_data.Length);
             if (valorAnterior != mensaje)
             {
-              string[] recibidos = mensaje.Split(scout);
+              string[] recibidos = mensaje.Split(separadores);
 
               // A packet without a comma is taken as the raw weight. Otherwise it is "id,weight"
               // and only packets for this basculaid are shown.

@@ -180,7 +180,7 @@ namespace WelroRia.modelos
         {
             this.llenarEncabezadoPie();
             Ventas_Modelo ventasModel = new Ventas_Modelo();
-            VentasProductoImpuestoModelo vra = new VentasProductoImpuestoModelo();
+            VentasProductoImpuestoModelo ventasImpuestoModel = new VentasProductoImpuestoModelo();
             DataTable dtVenta = ventasModel.consultarVenta(noVenta);
             DataTable dt = ventasModel.consultarVentaDetalle(noVenta);
             string textoImprimir = "";
@@ -335,7 +335,7 @@ namespace WelroRia.modelos
                 textoImprimir += this.TextoExtremos("TOTAL VENTA:", dtVenta.Rows[0]["total"].ToString());
             }
             //imprimiendo impuestos incluidos en la venta
-            DataTable dtimp = vra.getImpuestosPorVenta(noVenta);
+            DataTable dtimp = ventasImpuestoModel.getImpuestosPorVenta(noVenta);
             if (Principal.NUM_CARACTERES_IMPRESORA == 32)
             {
                 foreach (DataRow dr in dtimp.Rows)

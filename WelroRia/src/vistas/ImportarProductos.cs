@@ -354,7 +354,7 @@ namespace WelroRia.vistas
                 )
                 {
                     double utilidad = double.Parse(sl.GetCellValueAsString(row, iStartColumnIndex + 3)) * (porcentaje_utilidad * 0.01);
-                    double precio = double.Parse(sl.GetCellValueAsString(row, iStartColumnIndex + 3));
+                    double costo = double.Parse(sl.GetCellValueAsString(row, iStartColumnIndex + 3));
 
                     // Columns are read by position from the sheet's first used column: code,
                     // description, se vende por, cost, price, uses inventory, stock, department,

@@ -88,8 +88,7 @@ namespace WelroRia.lib
         public static System.Drawing.Image byteArrayToImage(byte[] byteArrayIn)
         {
             MemoryStream ms = new MemoryStream(byteArrayIn);
-            System.Drawing.Image returnImage = System.Drawing.Image.FromStream(ms);
-            return returnImage;
+            return System.Drawing.Image.FromStream(ms);
         }
 
         public static Bitmap transparentColor(Bitmap bmp1, Color target)

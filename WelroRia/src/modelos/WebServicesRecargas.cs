@@ -67,8 +67,7 @@ namespace WelroRia.modelos
             // found is shown to the user.
             foreach (XmlElement noLogin in ((XmlElement)(document.GetElementsByTagName("RESPONSE")[0])).GetElementsByTagName("MENSAJE"))
             {
-                int sinUso=0;
-                MessageBox.Show(noLogin.GetElementsByTagName("TEXTO")[sinUso].InnerText);
+                MessageBox.Show(noLogin.GetElementsByTagName("TEXTO")[0].InnerText);
             }
             return document.GetElementsByTagName("MENSAJE").Count == 0;
         }
